@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using ZendaRa;
+
+public class DamageBoxDataManager
+{
+    /// <summary>
+    /// Rows are keyed by their Id column.
+    /// </summary>
+    static Func<DamageBoxData, string> SelectId = (dd) => { return dd.Id; };
+    static Func<DamageBoxData, DamageBoxData> SelectObj = (dd) => { return dd; };
+
+    public static void GenerateData(out List<DamageBoxData> list, out Dictionary<string, DamageBoxData> dictionary)
+    {
+        list = new List<DamageBoxData>();
+        dictionary = new Dictionary<string, DamageBoxData>();
+
+        // The table must exist under Resources; otherwise Load returns null and reading .text
+        // throws.
+        string path = string.Format("{0}{1}", PathUtil.GetTableDataPath(), "DamageBoxData");
+        var textAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
+        // Trim removes '\r' from CRLF files, and blank lines are skipped.
+        var row = textAsset.text.Split('\n');
+        foreach (var r in row)
+        {
+            string lineText = r.Trim();
+            // skip empty line
+            if (lineText.Length > 0)
+            {
+                var obj = new DamageBoxData(lineText);
+                list.Add(obj);
+                continue;
+            }
+        }
+        // Ids must be unique; a duplicate makes ToDictionary throw ArgumentException.
+        dictionary = list.ToDictionary(SelectId, SelectObj);
+    }
+}

@@ -1,0 +1,12 @@
+using ZendaRa;
+
+public class HomeSceneMainMenuContext : BaseContext
+{
+
+    public HomeSceneMainMenuContext() :
+        base(new UIType("View/HomeScene/HomeSceneMainMenuView"))
+    {
+    }
+
+
+}
