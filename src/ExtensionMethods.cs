@@ -580,7 +580,7 @@ public static class ExtensionMethods
         Vector4 vector4 = new Vector4(color.x / 255f, color.y / 255f, color.z / 255f, color.w);
         return vector4;
     }
-    public static Vector4 newColor(float x , float y , float z , float w)
+    public static Vector4 newColor(float x , float y , float z , float w = 1)
     {
         Vector4 vector4 = new Vector4(x / 255f, y / 255f, z / 255f, w);
         return vector4;

@@ -114,7 +114,7 @@ public class FightSceneManager : MonoBehaviour {
 
     void LoadEventSuccess (LoadEvenetType obj) {
         switch (obj) {
-            case LoadEvenetType.LOAD_SUCCESS:
+            case LoadEvenetType.SUCCESS:
                 Singleton<ContextManager>.Instance.Push (new FightViewContext ());
                 Init ();
                 break;

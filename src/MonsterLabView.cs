@@ -564,6 +564,7 @@ public class MonsterLabView : BaseView
     {
         base.OnResume(context);
         gameObject.SetActive(true);
+        if (monsterModel != null) monsterModel.SetActive(true);
         // Redraws the result row because coins or slots may have changed on the screen that was
         // pushed on top.
         ShowPossibleMonster();
@@ -637,7 +638,7 @@ public class MonsterLabView : BaseView
         gameObject.SetActive(true);
         UpdateMonsterInfo(-1);
 
-        ChangePages(0);
+        ChangePages(currentPage);
 
         ShowPossibleMonster();
         AudioManager.Instance.StopMusic();

@@ -45,7 +45,7 @@ namespace ZendaRa.StrategyGameKit
 				{
 					skeletonAnimation[j].timeScale = 0.01f;
 					yield return Yielders.GetWaitForSeconds(0.06f*character.TimeScale);
-					skeletonAnimation[j].timeScale = 1;
+					skeletonAnimation[j].timeScale = character.TimeScale;
 					yield return Yielders.GetWaitForSeconds(0.02f*character.TimeScale);
 				}
 			}

@@ -123,8 +123,8 @@ namespace ZendaRa.StrategyGameKit
             if ((info.DamageBox.DamageBoxData.attackTeamType & AttackTeamType.ToSelf) == 0)
             {
                 character.SetBlood(Mathf.Clamp(character.Blood - changeValue, 0, character.MaxBlood), true, isCrit);
-                isCrit = false;
             }
+            isCrit = false;
 
             if (character.Blood <= 0)
             {

@@ -259,6 +259,9 @@ namespace ZendaRa.StrategyGameKit
 		/// <param name="AttackEvent"></param>
 		public virtual void Init (ProjectileData projectileData, Character parent, ProjectileInfo projectileInfo, EventHandler<AttackEventArgs> AttackEvent)
 		{
+			// A pooled projectile stops listening to its previous owner.
+			if (character != null)
+				character.ChangeTimeScale -= OnTimeScaleChange;
 			character = parent;
 			this.projectileData = projectileData;
 
@@ -618,7 +621,7 @@ namespace ZendaRa.StrategyGameKit
 
 		protected void HideAllParticle()
 		{
-			for (int i = 0; i < this.transform.childCount; i++)
+			for (int i = 0; i < this.transform.GetChild(0).GetChild(0).childCount; i++)
 			{
 				this.transform.GetChild(0).GetChild(0).GetChild(i).gameObject.SetActive(false);
 			}
@@ -626,7 +629,7 @@ namespace ZendaRa.StrategyGameKit
 
 		protected void ShowAllParticle()
 		{
-			for (int i = 0; i < this.transform.childCount; i++)
+			for (int i = 0; i < this.transform.GetChild(0).GetChild(0).childCount; i++)
 			{
 				this.transform.GetChild(0).GetChild(0).GetChild(i).gameObject.SetActive(true);
 			}

@@ -1,0 +1,150 @@
+// The host: plays the Unity player's part for the game's scripts (scene setup, the frame loop, typed input).
+// It is not the engine; the engine's stand-in is in stubs/.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ZendaRa;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        StandIn.DataPath = args.Length > 0 ? args[0]
+            : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MonsterGame");
+        RegisterScenes();
+        SceneManager.LoadScene("HomeScene");
+        string line;
+        while ((line = Console.ReadLine()) != null && Execute(line.Trim()))
+        {
+        }
+    }
+
+    /// <summary>
+    /// Registers the builders of the scenes: each creates the scene's root objects that the scripts look up.
+    /// </summary>
+    public static void RegisterScenes()
+    {
+        StandIn.RegisterScene("HomeScene", BuildHomeScene);
+    }
+
+    static void BuildHomeScene()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+
+        GameObject uiRoot = new GameObject("UIRoot");
+        uiRoot.tag = "UIRoot";
+        uiRoot.AddComponent<Canvas>();
+        uiRoot.AddComponent<CanvasScaler>();
+        uiRoot.AddComponent<ScreenAdaptation>();
+
+        new GameObject("MonstersModels");
+        GameObject positions = new GameObject("MonstersModelsPositions");
+        for (int i = 0; i < 12; i++)
+        {
+            GameObject slot = new GameObject(i.ToString());
+            slot.transform.SetParent(positions.transform, false);
+            slot.transform.localPosition = new Vector3(-5f + (i / 2) * 1.5f, i % 2 == 0 ? -1.5f : -2.5f, 0f);
+        }
+
+        new GameObject("HomeSceneManager").AddComponent<HomeSceneManager>();
+    }
+
+    /// <summary>
+    /// Runs one typed command; returns false on quit.
+    /// </summary>
+    public static bool Execute(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return true;
+        }
+        try
+        {
+            switch (words[0])
+            {
+                case "run":
+                    StandIn.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
+                case "click":
+                    StandIn.Click(FindPath(words[1]));
+                    StandIn.Step();
+                    break;
+                case "drag":
+                    StandIn.Drag(FindPath(words[1]), FindPath(words[2]));
+                    StandIn.Step();
+                    break;
+                case "key":
+                    StandIn.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    StandIn.Step();
+                    break;
+                case "screen":
+                    foreach (GameObject root in StandIn.Roots)
+                    {
+                        PrintScreen(root.transform, root.name);
+                    }
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine("commands: run SECONDS | click PATH | drag FROM TO | key NAME | screen | quit");
+                    break;
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("host: " + e.Message);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Finds an object by its path from a root object, e.g. "UIRoot/HomeSceneMainMenuView/shop".
+    /// </summary>
+    public static GameObject FindPath(string path)
+    {
+        string[] parts = path.Split('/', 2);
+        foreach (GameObject root in StandIn.Roots)
+        {
+            if (root.name == parts[0])
+            {
+                Transform found = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                if (found != null)
+                {
+                    return found.gameObject;
+                }
+            }
+        }
+        throw new ArgumentException("no object at " + path);
+    }
+
+    static void PrintScreen(Transform node, string path)
+    {
+        if (!node.gameObject.activeSelf)
+        {
+            return;
+        }
+        Text text = node.GetComponent<Text>();
+        if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+        {
+            Console.WriteLine(path + ": \"" + text.text + "\"");
+        }
+        Button button = node.GetComponent<Button>();
+        if (button != null)
+        {
+            Console.WriteLine(path + " [button" + (button.interactable ? "" : ", disabled") + "]");
+        }
+        for (int i = 0; i < node.childCount; i++)
+        {
+            Transform child = node.GetChild(i);
+            PrintScreen(child, path + "/" + child.name);
+        }
+    }
+}

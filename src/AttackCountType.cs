@@ -1,0 +1,7 @@
+/// <summary>
+/// DamageBoxData column 4.
+/// </summary>
+public enum AttackCountType
+{
+    None
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// MonsterData column 6.
+/// </summary>
+public enum CharacterType
+{
+    Ground
+}

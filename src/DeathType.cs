@@ -1,0 +1,7 @@
+/// <summary>
+/// MonsterData column 17.
+/// </summary>
+public enum DeathType
+{
+    None
+}

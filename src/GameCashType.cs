@@ -1,0 +1,7 @@
+/// <summary>
+/// DropPackageData column 1.
+/// </summary>
+public enum GameCashType
+{
+    None
+}

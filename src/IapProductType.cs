@@ -1,0 +1,7 @@
+/// <summary>
+/// IapProduct column 4.
+/// </summary>
+public enum IapProductType
+{
+    None
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// DamageBoxData column 10.
+/// </summary>
+public enum OffsetType
+{
+    None
+}

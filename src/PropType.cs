@@ -1,0 +1,7 @@
+/// <summary>
+/// AttackData column 6.
+/// </summary>
+public enum PropType
+{
+    None
+}

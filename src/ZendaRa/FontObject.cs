@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ZendaRa
+{
+	[System.Serializable]
+	public class FontObject
+	{
+		public string fontName;
+		public Font font;
+	}
+}

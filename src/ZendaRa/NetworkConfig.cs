@@ -1,0 +1,8 @@
+namespace ZendaRa
+{
+	[System.Serializable]
+	public class NetworkConfig
+	{
+		public string timeStampUrl;
+	}
+}

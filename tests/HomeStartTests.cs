@@ -1,0 +1,29 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZendaRa;
+
+/// <summary>
+/// Start the game as the host does: the home scene boots the framework and opens the main menu.
+/// </summary>
+[Collection("Engine")]
+public class HomeStartTests
+{
+    [Fact]
+    public void HomeSceneOpensTheMainMenuWithTheProfilesCoins()
+    {
+        StandIn.Reset();
+        StandIn.DataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        Program.RegisterScenes();
+        SceneManager.LoadScene("HomeScene");
+        StandIn.Run(2f);
+
+        Assert.IsType<HomeSceneMainMenuContext>(Singleton<ContextManager>.Instance.PeekOrNull());
+        Text coins = Program.FindPath("UIRoot/HomeSceneMainMenuView/gold/coinText").GetComponent<Text>();
+        Assert.Equal(GameData.Instance.profileList[0].Coins.ToString(), coins.text);
+        // One model per team member stands on the home screen.
+        Assert.Equal(GameData.Instance.profileList[0].BattleMonster.Length, GameObject.Find("MonstersModels").transform.childCount);
+    }
+}
