@@ -20,10 +20,16 @@ namespace UnityEngine
 		public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args));
 		public static void LogException(Exception exception)
 		{
+			// The first frame outside the framework and the stand-in, else the first frame.
 			string at = "";
 			if (exception.StackTrace != null)
 				foreach (string line in exception.StackTrace.Split('\n'))
-					if (line.Trim().Length > 0) { at = " " + line.Trim(); break; }
+				{
+					string l = line.Trim();
+					if (l.Length == 0) continue;
+					if (at == "") at = " " + l;
+					if (!l.StartsWith("at System.") && !l.StartsWith("at UnityEngine.") && !l.StartsWith("at DG.Tweening.")) { at = " " + l; break; }
+				}
 			Write("Exception: ", exception.GetType().Name + ": " + exception.Message + at);
 		}
 		public static void LogException(Exception exception, Object context) => LogException(exception);

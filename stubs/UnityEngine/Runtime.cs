@@ -27,8 +27,8 @@ namespace UnityEngine
 			set { Application.dataPathValue = value; PlayerPrefs.Load(); }
 		}
 		public static GameObject[] Roots => Engine.Roots();
-		public static bool Click(GameObject go) => EventSystems.Pointer.Click(go);
-		public static void Drag(GameObject from, GameObject to) => EventSystems.Pointer.Drag(from, to);
+		public static bool Click(GameObject go) => Engine.AsEvent(() => EventSystems.Pointer.Click(go));
+		public static void Drag(GameObject from, GameObject to) => Engine.AsEvent(() => { EventSystems.Pointer.Drag(from, to); return true; });
 		public static void PressKey(KeyCode key) => Input.pendingKeys.Add(key);
 		public static void SetMouse(bool down, Vector3 position) => Input.SetMouse(down, position);
 	}
@@ -219,6 +219,15 @@ namespace UnityEngine
 			SceneManager.LoadPending();
 		}
 
+		// Pointer events run as inside a frame (as the EventSystem's Update does), so a scene load they ask for waits for the frame's end.
+		internal static bool AsEvent(Func<bool> send)
+		{
+			bool outer = inFrame;
+			inFrame = true;
+			try { return send(); }
+			finally { inFrame = outer; }
+		}
+
 		internal static void Reset()
 		{
 			foreach (GameObject g in objects) MarkDestroyed(g);
@@ -316,8 +325,12 @@ namespace UnityEngine
 				if (!moved)
 				{
 					co.stack.Pop();
-					if (co.stack.Count == 0) co.done = true;
-					continue;
+					if (co.stack.Count > 0) continue;
+					co.done = true;
+					// As in Unity, a coroutine waiting on this one resumes at once.
+					foreach (Coroutine w in all.ToArray())
+						if (!w.done && w.kind == 4 && ReferenceEquals(w.waitFor, co)) Advance(w);
+					return;
 				}
 				co.waitFor = null;
 				co.custom = null;
