@@ -139,7 +139,7 @@ public static class Program
         Button button = node.GetComponent<Button>();
         if (button != null)
         {
-            Console.WriteLine(path + " [button" + (button.interactable ? "" : ", disabled") + "]");
+            Console.WriteLine(path + " [button" + (button.enabled && button.interactable ? "" : ", disabled") + "]");
         }
         for (int i = 0; i < node.childCount; i++)
         {

@@ -564,7 +564,10 @@ public class MonsterLabView : BaseView
     {
         base.OnResume(context);
         gameObject.SetActive(true);
-        if (monsterModel != null) monsterModel.SetActive(true);
+        if (monsterModel != null)
+        {
+            monsterModel.SetActive(true);
+        }
         // Redraws the result row because coins or slots may have changed on the screen that was
         // pushed on top.
         ShowPossibleMonster();

@@ -66,7 +66,6 @@ namespace UnityEngine.Purchasing
 	}
 	public static class GooglePlay { public const string Name = "GooglePlay"; }
 	public static class MacAppStore { public const string Name = "MacAppStore"; }
-	public static class AppleAppStore { public const string Name = "AppleAppStore"; }
 
 	public class StandardPurchasingModule : IPurchasingModule
 	{
@@ -76,8 +75,7 @@ namespace UnityEngine.Purchasing
 	{
 		internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
 		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-		public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id, type)); return this; }
-		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs) => AddProduct(id, type);
+		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs) { products.Add(new ProductDefinition(id, type)); return this; }
 	}
 
 	public static class UnityPurchasing

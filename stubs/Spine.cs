@@ -9,8 +9,6 @@ namespace Spine
 		public Animation(string name, float duration) { this.name = name; this.duration = duration; }
 		public string name;
 		public float duration;
-		public string Name => name;
-		public float Duration => duration;
 	}
 
 	public class TrackEntry
@@ -19,8 +17,6 @@ namespace Spine
 		public bool loop;
 		public float trackTime;
 		public Animation Animation => animation;
-		public bool Loop => loop;
-		public float TrackTime => trackTime;
 	}
 
 	public class AnimationState
@@ -32,7 +28,6 @@ namespace Spine
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) =>
 			tracks[trackIndex] = new TrackEntry { animation = new Animation(animationName, length), loop = loop };
 		public void ClearTrack(int trackIndex) { tracks[trackIndex] = null; }
-		public void ClearTracks() { Array.Clear(tracks, 0, tracks.Length); }
 
 		internal void Update(float delta)
 		{
@@ -96,16 +91,16 @@ namespace Spine
 		public float RegionU2 { get; set; }
 		public float RegionV2 { get; set; }
 		public float[] RegionUVs { get; set; }
-		public float[] UVs { get; private set; }
+		float[] uvs;
 		public void UpdateUVs()
 		{
 			float[] r = RegionUVs ?? new float[0];
-			UVs = new float[r.Length];
+			uvs = new float[r.Length];
 			float w = RegionU2 - RegionU, h = RegionV2 - RegionV;
 			for (int i = 0; i + 1 < r.Length; i += 2)
 			{
-				UVs[i] = RegionU + r[i] * w;
-				UVs[i + 1] = RegionV + r[i + 1] * h;
+				uvs[i] = RegionU + r[i] * w;
+				uvs[i + 1] = RegionV + r[i + 1] * h;
 			}
 		}
 	}

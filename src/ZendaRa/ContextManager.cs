@@ -10,10 +10,12 @@ namespace ZendaRa
 		private Stack<BaseContext> contextStack = new Stack<BaseContext>();
 
 		/// <summary>
-		/// Pauses the view on top, then enters the view of the new context.
+		/// Builds the view of the new context, pauses the view on top, then enters the new one. A view that
+		/// can't be built leaves the stack as it was.
 		/// </summary>
 		public void Push(BaseContext nextContext)
 		{
+			BaseView nextView = Singleton<UIManager>.Instance.GetSingleUI(nextContext);
 			if(contextStack.Count != 0)
 			{
 				BaseContext curContext = contextStack.Peek();
@@ -21,7 +23,6 @@ namespace ZendaRa
 			}
 
 			contextStack.Push(nextContext);
-			BaseView nextView = Singleton<UIManager>.Instance.GetSingleUI(nextContext);
 			nextView.transform.SetAsLastSibling();
 			nextView.OnEnter(nextContext);
 		}

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public Component[] GetComponents(Type type) => go.GetComponents(type);
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
@@ -63,7 +62,6 @@ namespace UnityEngine
 		public void CancelInvoke() => Invokes.Cancel(this, null);
 		public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
 		public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
-		public bool IsInvoking() => Invokes.IsInvoking(this, null);
 
 		public static void print(object message) => Debug.Log(message);
 	}
@@ -105,7 +103,6 @@ namespace UnityEngine
 			Vector3 s = lossyScale, v = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x != 0 ? v.x / s.x : 0, s.y != 0 ? v.y / s.y : 0, s.z != 0 ? v.z / s.z : 0);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
 		public void Translate(Vector3 translation) => Translate(translation, Space.Self);
 		public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
@@ -123,19 +120,11 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-		public void SetSiblingIndex(int index)
+		public void SetAsLastSibling()
 		{
 			if (parentT == null) return;
 			parentT.children.Remove(this);
-			parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
-		}
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentT) if (ReferenceEquals(t, p)) return true;
-			return false;
+			parentT.children.Add(this);
 		}
 
 		public void SetParent(Transform p) => SetParent(p, true);
@@ -183,9 +172,7 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
-		// Anchors are kept as data; the anchored position is the local position.
+		// No anchors: the anchored position is the local position.
 		public Vector2 anchoredPosition { get => localPos; set => localPos = new Vector3(value.x, value.y, localPos.z); }
-		public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
 	}
 }

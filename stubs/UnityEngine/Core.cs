@@ -11,13 +11,8 @@ namespace UnityEngine
 		static void Write(string prefix, object message) =>
 			Console.Out.WriteLine(prefix + (message?.ToString() ?? "Null").Replace("\r", "").Replace("\n", " | "));
 		public static void Log(object message) => Write("", message);
-		public static void Log(object message, Object context) => Write("", message);
-		public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
 		public static void LogWarning(object message) => Write("Warning: ", message);
-		public static void LogWarning(object message, Object context) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
-		public static void LogError(object message, Object context) => Write("Error: ", message);
-		public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args));
 		public static void LogException(Exception exception)
 		{
 			// The first frame outside the framework and the stand-in, else the first frame.
@@ -32,7 +27,6 @@ namespace UnityEngine
 				}
 			Write("Exception: ", exception.GetType().Name + ": " + exception.Message + at);
 		}
-		public static void LogException(Exception exception, Object context) => LogException(exception);
 	}
 
 	public static class Time
@@ -42,11 +36,8 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = StandIn.FrameTime;
-		internal static float levelLoadTime;
 
 		internal static void Advance(float step)
 		{
@@ -60,7 +51,7 @@ namespace UnityEngine
 		internal static void ResetTime()
 		{
 			deltaTime = unscaledDeltaTime = StandIn.FrameTime;
-			time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0;
+			time = unscaledTime = realtimeSinceStartup = 0;
 			frameCount = 0;
 			timeScale = 1f;
 		}
@@ -85,9 +76,6 @@ namespace UnityEngine
 		}
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static string version => "1.0";
 		public static void Quit() => Debug.Log("Application.Quit");
 		public static void OpenURL(string url) => Debug.Log("Application.OpenURL " + url);
 	}
@@ -119,7 +107,6 @@ namespace UnityEngine
 		static bool mouseDownPending, mouseUpPending, mouseDown, mouseUp;
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static int touchCount => 0;
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
@@ -172,7 +159,6 @@ namespace UnityEngine
 	public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
 	public class MissingComponentException : Exception { public MissingComponentException(string message) : base(message) { } }
 	public class UnassignedReferenceException : Exception { public UnassignedReferenceException(string message) : base(message) { } }
-	public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
@@ -207,27 +193,22 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone => true;
-		public float progress => 1f;
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public static class JsonUtility
 	{
 		static readonly System.Text.Json.JsonSerializerOptions options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
 		public static T FromJson<T>(string json) => System.Text.Json.JsonSerializer.Deserialize<T>(json, options);
-		public static string ToJson(object obj) => System.Text.Json.JsonSerializer.Serialize(obj, obj.GetType(), options);
 	}
 
 	// Never reaches a network.
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		public WWW(string url) { this.url = url; }
-		public string url { get; }
+		public WWW(string url) { }
 		public bool isDone => true;
 		public float progress => 1f;
 		public string error => "offline";
 		public string text => "";
-		public byte[] bytes => new byte[0];
 		public override bool keepWaiting => false;
 		public void Dispose() { }
 	}

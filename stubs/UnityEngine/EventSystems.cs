@@ -24,33 +24,17 @@ namespace UnityEngine.EventSystems
 		public virtual bool IsActive() => isActiveAndEnabled;
 	}
 
-	public class EventSystem : UIBehaviour
-	{
-		public static EventSystem current { get; set; }
-	}
-
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-		public bool used { get; private set; }
-		public void Use() { used = true; }
-	}
-
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
 		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		internal PointerEventData() { }
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
 		public Vector2 delta { get; set; }
 		public InputButton button { get; set; }
-		public int clickCount { get; set; }
-		public bool dragging { get; set; }
 		public GameObject pointerEnter { get; set; }
-		public GameObject pointerPress { get; set; }
 		public GameObject pointerDrag { get; set; }
+		internal GameObject pointerPress;
 		public Camera pressEventCamera => Camera.main;
-		public Camera enterEventCamera => Camera.main;
 	}
 
 	// Sends pointer events as the EventSystem does: to the first object up the parents that handles them.
@@ -79,7 +63,7 @@ namespace UnityEngine.EventSystems
 		internal static bool Click(GameObject go)
 		{
 			if (Object.IsNull(go) || !go.IsLive) { Debug.Log("StandIn.Click: '" + (go?.name ?? "null") + "' is not active"); return false; }
-			var ev = new PointerEventData(null) { position = ScreenPoint(go), pressPosition = ScreenPoint(go), clickCount = 1 };
+			var ev = new PointerEventData { position = ScreenPoint(go) };
 			Input.mousePosition = ev.position;
 			GameObject pressed = Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(go), h => h.OnPointerDown(ev)) ?? Handler<IPointerClickHandler>(go);
 			ev.pointerPress = pressed;
@@ -92,19 +76,19 @@ namespace UnityEngine.EventSystems
 
 		internal static void Drag(GameObject from, GameObject to)
 		{
-			var ev = new PointerEventData(null) { position = ScreenPoint(from), pressPosition = ScreenPoint(from) };
-			Input.SetMouse(true, ev.position);
+			var ev = new PointerEventData { position = ScreenPoint(from) };
+			// Held while the handlers run; the next frame sees only the release.
+			Input.mouseHeld = true;
+			Input.mousePosition = ev.position;
 			ev.pointerPress = Execute<IPointerDownHandler>(Handler<IPointerDownHandler>(from), h => h.OnPointerDown(ev)) ?? Handler<IPointerClickHandler>(from);
 			ev.pointerDrag = Handler<IDragHandler>(from) ?? Handler<IBeginDragHandler>(from);
-			ev.dragging = true;
 			Execute<IBeginDragHandler>(ev.pointerDrag, h => h.OnBeginDrag(ev));
 			ev.delta = ScreenPoint(to) - ev.position;
 			ev.position = ScreenPoint(to);
-			Input.SetMouse(true, ev.position);
+			Input.mousePosition = ev.position;
 			ev.pointerEnter = Execute<IPointerEnterHandler>(Handler<IPointerEnterHandler>(to), h => h.OnPointerEnter(ev)) ?? to;
 			Execute<IDragHandler>(ev.pointerDrag, h => h.OnDrag(ev));
 			Execute<IDropHandler>(Handler<IDropHandler>(to), h => h.OnDrop(ev));
-			ev.dragging = false;
 			Execute<IEndDragHandler>(ev.pointerDrag, h => h.OnEndDrag(ev));
 			Execute<IPointerUpHandler>(ev.pointerPress, h => h.OnPointerUp(ev));
 			Input.SetMouse(false, ev.position);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderers, Camera, Canvas, Animator, ParticleSystem, AudioSource and RectTransformUtility (UnityEngine); nothing is drawn or heard.
+// Stand-in for Unity's renderers, Camera, Canvas, Animator, ParticleSystem, AudioSource and RectTransformUtility (UnityEngine); nothing is drawn, and a sound is only logged.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -6,14 +6,11 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public Material material;
-		public Material sharedMaterial;
 	}
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 	public class MeshRenderer : Renderer { }
 	public class ParticleSystemRenderer : Renderer { }
@@ -21,22 +18,20 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	// Screen and world coordinates are the same here.
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public float aspect => (float)Screen.width / Screen.height;
 		public static Camera main
 		{
 			get
 			{
-				foreach (GameObject g in GameObject.FindGameObjectsWithTag("MainCamera"))
+				foreach (GameObject g in Engine.FindAllByTag("MainCamera"))
 				{
 					Camera c = g.GetComponent<Camera>();
 					if (c != null && c.enabled) return c;
@@ -67,21 +62,15 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public float speed = 1f;
-		public string currentState { get; private set; }
-		public void Play(string stateName) => Play(stateName, -1, 0f);
-		public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
+		public void Play(string stateName, int layer, float normalizedTime) { }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
-		public bool mute;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void Play() { Debug.Log("sound: play " + (clip == null ? "nothing" : clip.name) + (loop ? " (loop)" : "")); }
+		public void Stop() { }
+		public void PlayOneShot(AudioClip clip) { Debug.Log("sound: " + (clip == null ? "nothing" : clip.name)); }
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		string objName = "";
 
 		public virtual string name { get => objName; set => objName = value; }
-		public int GetInstanceID() => id;
 
 		internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 		public static bool operator ==(Object a, Object b)
@@ -29,7 +28,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, true);
 		public static Object Instantiate(Object original, Transform parent) => Cloner.Instantiate(original, parent, false);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Instantiate(original, parent, instantiateInWorldSpace);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			Object o = Cloner.Instantiate(original, null, true);
@@ -40,7 +38,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, true);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, false);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Instantiate(original, parent, worldPositionStays);
 
 		public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
@@ -50,13 +47,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (Object o in Engine.FindObjects(typeof(T))) return (T)o;
-			return null;
-		}
-		public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
 	}
 
 	public sealed class GameObject : Object
@@ -111,9 +101,11 @@ namespace UnityEngine
 				foreach (Type r in ((RequireComponent)a).types)
 					if (r != null && GetComponent(r) == null) AddComponent(r);
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Serial.FillEmpty(c, 0);
 			c.go = this;
 			components.Add(c);
 			if (!isAsset) Engine.Register(c);
+			if (c is Collider2D) Physics2D.cachedFrame = -1;
 			if (IsLive) Engine.Wake(c);
 			return c;
 		}
@@ -128,17 +120,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components) if (c.GetType().Name == type) return c;
-			return null;
-		}
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (Component c in components) if (c is T t) list.Add(t);
-			return list.ToArray();
-		}
 		public Component[] GetComponents(Type type) => components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
 
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
@@ -146,13 +127,6 @@ namespace UnityEngine
 		{
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default;
-		}
-		public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-		public Component GetComponentInChildren(Type type, bool includeInactive)
-		{
-			var list = new List<Component>();
-			Engine.Collect(this, type, includeInactive, list);
-			return list.Count > 0 ? list[0] : null;
 		}
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -175,6 +149,5 @@ namespace UnityEngine
 		public static GameObject Find(string name) => Engine.FindByName(name);
 		public static GameObject FindWithTag(string tag) => Engine.FindByTag(tag);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.FindByTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.FindAllByTag(tag);
 	}
 }

@@ -10,11 +10,10 @@ namespace UnityEngine
 		public Vector2 offset;
 		public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 	}
-	public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
+	public class BoxCollider2D : Collider2D { public Vector2 size = new Vector2(1, 1); }
 	public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
 
 	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
 
 	public class Rigidbody2D : Component
 	{
@@ -22,12 +21,10 @@ namespace UnityEngine
 		public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
 		public float gravityScale = 1f;
 		public float mass = 1f;
-		public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-		public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-		public void AddForce(Vector2 force, ForceMode2D mode)
+		// A force over one physics step.
+		public void AddForce(Vector2 force)
 		{
-			if (bodyType != RigidbodyType2D.Dynamic) return;
-			velocity += force / (mass > 0 ? mass : 1f) * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
+			if (bodyType == RigidbodyType2D.Dynamic) velocity += force / (mass > 0 ? mass : 1f) * StandIn.FrameTime;
 		}
 	}
 
@@ -35,12 +32,10 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public float fraction { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
 		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	// 3D hit: only its type is named.
@@ -59,7 +54,8 @@ namespace UnityEngine
 
 		internal static HashSet<(int, int)> contacts = new HashSet<(int, int)>();
 		static List<Collider2D> cached = new List<Collider2D>();
-		static int cachedFrame = -1, cachedCount = -1;
+		internal static int cachedFrame = -1;
+		static int cachedCount = -1;
 
 		struct Shape
 		{
@@ -101,13 +97,13 @@ namespace UnityEngine
 			foreach (Shape[] pair in new[] { new[] { a, b }, new[] { b, a } })
 				for (int k = 0; k < 2; k++)
 				{
-					Vector2 axis = Rot(k == 0 ? Vector2.right : Vector2.up, pair[0].angle);
+					Vector2 axis = Rot(k == 0 ? Vector2.right : new Vector2(0, 1), pair[0].angle);
 					if (Math.Abs(Vector2.Dot(b.c - a.c, axis)) > Extent(a, axis) + Extent(b, axis)) return false;
 				}
 			return true;
 		}
 		static float Extent(Shape s, Vector2 axis) =>
-			Math.Abs(Vector2.Dot(Rot(Vector2.right, s.angle), axis)) * s.half.x + Math.Abs(Vector2.Dot(Rot(Vector2.up, s.angle), axis)) * s.half.y;
+			Math.Abs(Vector2.Dot(Rot(Vector2.right, s.angle), axis)) * s.half.x + Math.Abs(Vector2.Dot(Rot(new Vector2(0, 1), s.angle), axis)) * s.half.y;
 
 		// Distance along the ray to the shape, 0 when the origin is inside, -1 when missed.
 		static float Ray(Shape s, Vector2 o, Vector2 d, float max)
@@ -171,7 +167,7 @@ namespace UnityEngine
 				if (((1 << c.go.layer) & layerMask) == 0) continue;
 				float t = Ray(ShapeOf(c), origin, d, distance);
 				if (t < 0) continue;
-				hits.Add(new RaycastHit2D { collider = c, distance = t, fraction = float.IsInfinity(distance) || distance <= 0 ? 0 : t / distance, point = origin + d * t, normal = -d });
+				hits.Add(new RaycastHit2D { collider = c, distance = t, fraction = float.IsInfinity(distance) || distance <= 0 ? 0 : t / distance, point = origin + d * t });
 			}
 			return Fill(hits, results);
 		}
@@ -195,7 +191,7 @@ namespace UnityEngine
 					float t = sweep ? distance * i / steps : 0;
 					Vector2 p = origin + d * t;
 					if (!CircleOverlap(s, p, radius)) continue;
-					hits.Add(new RaycastHit2D { collider = c, distance = t, fraction = sweep ? t / distance : 0, point = p, normal = -d });
+					hits.Add(new RaycastHit2D { collider = c, distance = t, fraction = sweep ? t / distance : 0, point = p });
 					break;
 				}
 			}
@@ -213,16 +209,9 @@ namespace UnityEngine
 			foreach (Collider2D c in Colliders())
 			{
 				if (((1 << c.go.layer) & layerMask) == 0) continue;
-				if (Overlap(box, ShapeOf(c))) hits.Add(new RaycastHit2D { collider = c, point = origin, normal = -d });
+				if (Overlap(box, ShapeOf(c))) hits.Add(new RaycastHit2D { collider = c, point = origin });
 			}
 			return Fill(hits, results);
-		}
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius) => OverlapCircle(point, radius, DefaultRaycastLayers);
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
-		{
-			var r = new RaycastHit2D[1];
-			return CircleCastNonAlloc(point, radius, Vector2.zero, r, 0, layerMask) > 0 ? r[0].collider : null;
 		}
 
 		internal static void Tick(float dt)
@@ -245,7 +234,8 @@ namespace UnityEngine
 				{
 					Collider2D a = cols[i], b = cols[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					if (bodies[i] == null && bodies[j] == null || ReferenceEquals(bodies[i], bodies[j])) continue;
+					// As DESIGN.md asks, no Rigidbody2D is needed; colliders of one body never meet.
+					if (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j])) continue;
 					if (!Overlap(shapes[i], shapes[j])) continue;
 					var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 					now.Add(key);

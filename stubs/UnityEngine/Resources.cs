@@ -72,6 +72,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Serial.FillEmpty(so, 0);
 			Awake(so);
 			return so;
 		}
@@ -114,7 +115,7 @@ namespace UnityEngine
 		internal Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
-	public class AudioClip : Object { public float length => 0f; }
+	public class AudioClip : Object { }
 	public class Font : Object { }
 	public class Shader : Object
 	{
@@ -124,12 +125,10 @@ namespace UnityEngine
 	{
 		internal Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
-	public class AnimationClip : Object { public float length => 1f; }
+	public class AnimationClip : Object { }
 	public class RuntimeAnimatorController : Object
 	{
 		public AnimationClip[] animationClips => new AnimationClip[0];

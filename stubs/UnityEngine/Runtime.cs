@@ -113,17 +113,6 @@ namespace UnityEngine
 		}
 		internal static GameObject FindByTag(string tag) => objects.Find(g => !g.destroyed && g.activeInHierarchy && g.tag == tag);
 		internal static GameObject[] FindAllByTag(string tag) => objects.FindAll(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
-		internal static List<Object> FindObjects(Type type)
-		{
-			var list = new List<Object>();
-			foreach (GameObject g in objects)
-			{
-				if (g.destroyed || !g.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(g)) list.Add(g);
-				foreach (Component c in g.components) if (type.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list;
-		}
 
 		internal static void Destroy(Object obj, float t)
 		{
@@ -238,6 +227,7 @@ namespace UnityEngine
 			Invokes.entries.Clear();
 			DG.Tweening.DOTween.tweens.Clear();
 			Physics2D.contacts.Clear();
+			Physics2D.cachedFrame = -1;
 			Resources.cache.Clear();
 			SceneManager.ResetState();
 			Time.ResetTime();

@@ -36,7 +36,6 @@ namespace UnityEngine.SceneManagement
 			foreach (GameObject g in Engine.Roots())
 				if (!g.dontDestroy) Engine.DestroyNow(g);
 			active = name;
-			Time.levelLoadTime = Time.time;
 			builders[name]();
 		}
 

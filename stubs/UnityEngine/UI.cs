@@ -10,8 +10,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected Color m_Color = Color.white;
 		public virtual Color color { get => m_Color; set => m_Color = value; }
 		public bool raycastTarget = true;
-		public Material material;
-		public RectTransform rectTransform => transform as RectTransform;
 	}
 	public abstract class MaskableGraphic : Graphic { }
 
@@ -19,7 +17,6 @@ namespace UnityEngine.UI
 	{
 		public Sprite sprite;
 		public float fillAmount = 1f;
-		public bool preserveAspect;
 		public virtual void SetNativeSize() { }
 	}
 
@@ -59,7 +56,6 @@ namespace UnityEngine.UI
 	public class CanvasScaler : UIBehaviour
 	{
 		public float matchWidthOrHeight;
-		public Vector2 referenceResolution = new Vector2(800, 600);
 	}
 
 	public class GraphicRaycaster : UIBehaviour { }
