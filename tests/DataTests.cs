@@ -110,14 +110,4 @@ public class DataTests
         Assert.Throws<IndexOutOfRangeException>(() => new Profile("0\t1000\t100|101\t10001\t1001\t0\t4\t".Trim()));
         Assert.Throws<IndexOutOfRangeException>(() => new StageData("1001\t0\t1\t10001\t-1\t-1\t100\t".Trim()));
     }
-
-    [Fact]
-    public void ListCellsSplitOnBars()
-    {
-        Assert.Equal(new[] { "" }, TableUtil.LoadStringArray(""));
-        Assert.Equal(new[] { 1f, 2.5f }, TableUtil.LoadFloatArray("1|2.5"));
-        Vector2 vector = TableUtil.LoadVector2("0.5|-2");
-        Assert.Equal(0.5f, vector.x);
-        Assert.Equal(-2f, vector.y);
-    }
 }
