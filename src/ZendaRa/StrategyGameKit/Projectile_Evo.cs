@@ -599,7 +599,11 @@ namespace ZendaRa.StrategyGameKit
 			}
 			/*射线的特殊处理*/
 			if (projectileData.boxType != BoxType.Ray)
+			{
 				CancelInvoke("Remove");
+				// A flying projectile is removed when its flight time is over.
+				Invoke("Remove", duration);
+			}
 			/*射线的特殊处理*/
 			ClearHashSet();
 		}

@@ -6,7 +6,7 @@ namespace ZendaRa.StrategyGameKit
     /// <summary>
     /// Projectile that passes through characters without harm (NoDamagePass) and launches its damage
     /// boxes where it reaches its target position, then goes back to the pool. One that never gets
-    /// there is removed when its flight time (duration) is over.
+    /// there is removed by the base when its flight time (duration) is over.
     /// </summary>
     public class Projectile_NoDamagePass : Projectile_Evo
     {
@@ -16,10 +16,6 @@ namespace ZendaRa.StrategyGameKit
         {
             base.Init(projectileData, parent, projectileInfo, AttackEvent);
             arrived = false;
-            if (projectileData.boxType != BoxType.Ray)
-            {
-                Invoke("Remove", duration);
-            }
         }
 
         /// <summary>
