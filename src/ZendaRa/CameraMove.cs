@@ -10,11 +10,15 @@ namespace ZendaRa
         public static CameraMove Instance;
 
         /// <summary>
-        /// Width of the orthographic view in world units (as in Utility.GetScreenWidthLimit).
+        /// Width of the camera's view in world units.
         /// </summary>
         public float ScreenWidthInWorld
         {
-            get { return GetComponent<Camera>().orthographicSize * 2f * Utility.DeviceAspect; }
+            get
+            {
+                Vector2 limit = Utility.GetScreenWidthLimit();
+                return limit.y - limit.x;
+            }
         }
 
         void Awake()
