@@ -39,11 +39,10 @@ namespace ZendaRa.StrategyGameKit
         }
 
         /// <summary>
-        /// Takes the buff off the goal's list.
+        /// Undoes the buff's effect; BuffSystem has already taken it off the goal's list.
         /// </summary>
         public virtual void OnRemove()
         {
-            character_goal.BuffList.Remove(this);
         }
 
         /// <summary>

@@ -53,7 +53,6 @@ namespace ZendaRa.StrategyGameKit
                     RemoveBuff(buffs[i]);
                 }
             }
-            character.BuffList.Clear();
         }
 
         private Buff CreateBuff(BuffType buffType)
