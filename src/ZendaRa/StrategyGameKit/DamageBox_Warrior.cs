@@ -159,24 +159,10 @@ namespace ZendaRa.StrategyGameKit
                 }
                 targetHashSet.Add(target.InstanceId);
 
-                if ((damageBoxData.attackTeamType & AttackTeamType.ToSelf) != 0 && target != character)
+                if (Projectile_Evo.IsTarget(damageBoxData.attackTeamType, damageBoxData.attackTargetType, character, target))
                 {
-                    continue;
+                    Damage(target);
                 }
-                if ((damageBoxData.attackTeamType & AttackTeamType.ToAllOpponent) == 0 && target.TeamType != character.TeamType)
-                {
-                    continue;
-                }
-                if ((damageBoxData.attackTeamType & AttackTeamType.ToAllTeammate) == 0 && target.TeamType == character.TeamType)
-                {
-                    continue;
-                }
-                if ((damageBoxData.attackTargetType & AttackTargetType.ToGround) == 0 && target.CharacterData.monsterData.selfType == CharacterType.Ground)
-                {
-                    continue;
-                }
-
-                Damage(target);
             }
         }
 

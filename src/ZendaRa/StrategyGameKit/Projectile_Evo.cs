@@ -692,21 +692,7 @@ namespace ZendaRa.StrategyGameKit
 			targetHashSet.Add(colliderInstanceId);
 
 			// 目标类型判断
-			if ((projectileData.attackTeamType & AttackTeamType.ToSelf) != 0 && colliderCharacter != character)
-			{
-				return;
-			}
-
-			if ((projectileData.attackTeamType & AttackTeamType.ToAllOpponent) == 0 && colliderCharacter.TeamType != character.TeamType)
-			{
-				return;
-			}
-			if ((projectileData.attackTeamType & AttackTeamType.ToAllTeammate) == 0 && colliderCharacter.TeamType == character.TeamType)
-			{
-				return;
-			}
-
-			if ((projectileData.attackTargetType & AttackTargetType.ToGround) == 0 && colliderCharacter.CharacterData.monsterData.selfType == CharacterType.Ground)
+			if (!IsTarget(projectileData.attackTeamType, projectileData.attackTargetType, character, colliderCharacter))
 			{
 				return;
 			}
@@ -715,6 +701,32 @@ namespace ZendaRa.StrategyGameKit
 			isUsed = true;
 
 			ReadyLaunchDamageBox(collider);
+		}
+
+		/// <summary>
+		/// Whether an attack of these team and target types, made by character, may hit colliderCharacter.
+		/// </summary>
+		public static bool IsTarget(AttackTeamType attackTeamType, AttackTargetType attackTargetType, Character character, Character colliderCharacter)
+		{
+			if ((attackTeamType & AttackTeamType.ToSelf) != 0 && colliderCharacter != character)
+			{
+				return false;
+			}
+
+			if ((attackTeamType & AttackTeamType.ToAllOpponent) == 0 && colliderCharacter.TeamType != character.TeamType)
+			{
+				return false;
+			}
+			if ((attackTeamType & AttackTeamType.ToAllTeammate) == 0 && colliderCharacter.TeamType == character.TeamType)
+			{
+				return false;
+			}
+
+			if ((attackTargetType & AttackTargetType.ToGround) == 0 && colliderCharacter.CharacterData.monsterData.selfType == CharacterType.Ground)
+			{
+				return false;
+			}
+			return true;
 		}
 
 		private void GetAllSpriteRendererAndParticleRenderer()
