@@ -1,6 +1,4 @@
-using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZendaRa;
@@ -15,11 +13,7 @@ public class ContextStackTests
 
     public ContextStackTests()
     {
-        StandIn.Reset();
-        StandIn.DataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Program.RegisterScenes();
-        SceneManager.LoadScene("HomeScene");
-        StandIn.Run(1f);
+        HomeStartTests.StartHomeScene(1f);
     }
 
     static GameObject View(string name)

@@ -11,14 +11,22 @@ using ZendaRa;
 [Collection("Engine")]
 public class HomeStartTests
 {
-    [Fact]
-    public void HomeSceneOpensTheMainMenuWithTheProfilesCoins()
+    /// <summary>
+    /// Starts the home scene on a new save, as the host does, and runs it for that long.
+    /// </summary>
+    internal static void StartHomeScene(float seconds)
     {
         StandIn.Reset();
         StandIn.DataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Program.RegisterScenes();
         SceneManager.LoadScene("HomeScene");
-        StandIn.Run(2f);
+        StandIn.Run(seconds);
+    }
+
+    [Fact]
+    public void HomeSceneOpensTheMainMenuWithTheProfilesCoins()
+    {
+        StartHomeScene(2f);
 
         Assert.IsType<HomeSceneMainMenuContext>(Singleton<ContextManager>.Instance.PeekOrNull());
         Text coins = Program.FindPath("UIRoot/HomeSceneMainMenuView/gold/coinText").GetComponent<Text>();

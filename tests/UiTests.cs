@@ -1,6 +1,4 @@
-using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using ZendaRa;
 
@@ -14,11 +12,7 @@ public class UiTests
 
     public UiTests()
     {
-        StandIn.Reset();
-        StandIn.DataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Program.RegisterScenes();
-        SceneManager.LoadScene("HomeScene");
-        StandIn.Run(1f);
+        HomeStartTests.StartHomeScene(1f);
         profile = GameData.Instance.profileList[0];
     }
 
