@@ -30,6 +30,7 @@ public static class Program
     public static void RegisterScenes()
     {
         StandIn.RegisterScene("HomeScene", BuildHomeScene);
+        StandIn.RegisterScene("FightScene", BuildFightScene);
     }
 
     static void BuildHomeScene()
@@ -54,6 +55,39 @@ public static class Program
         }
 
         new GameObject("HomeSceneManager").AddComponent<HomeSceneManager>();
+    }
+
+    static void BuildFightScene()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<CameraMove>();
+
+        GameObject uiRoot = new GameObject("UIRoot");
+        uiRoot.tag = "UIRoot";
+        uiRoot.AddComponent<Canvas>();
+        uiRoot.AddComponent<CanvasScaler>();
+
+        new GameObject("BGRoot").tag = "BGRoot";
+        new GameObject("TimeController").AddComponent<TimeController>();
+        new GameObject("DropPackManager").AddComponent<DropPackManager>();
+
+        GameObject playerBase = new GameObject("PlayerBase");
+        playerBase.transform.position = new Vector3(-8f, -1.5f, 0f);
+        GameObject enemyBase = new GameObject("EnemyBase");
+        enemyBase.transform.position = new Vector3(8f, -1.5f, 0f);
+
+        // Awake and OnEnable run at AddComponent; Start, which reads these inspector values, runs later.
+        GameObject managerObject = new GameObject("FightSceneManager");
+        managerObject.AddComponent<MonsterLoader>();
+        FightSceneManager manager = managerObject.AddComponent<FightSceneManager>();
+        manager.PointConfig = new[]
+        {
+            new PointConfig { ConfigName = "FightScene", PlayerBornPointX = -5f, EnemyBornPointX = 5f, MoveRange_X_Min = -8f, MoveRange_X_Max = 8f, FlyRange_Y_Max = 3f }
+        };
+        manager.PlayerBase = playerBase;
+        manager.EnemyBase = enemyBase;
     }
 
     /// <summary>
@@ -91,10 +125,19 @@ public static class Program
                         PrintScreen(root.transform, root.name);
                     }
                     break;
+                case "gui":
+                    StandIn.PressGuiButton(words[1]);
+                    StandIn.Step();
+                    break;
+                case "pause":
+                case "resume":
+                    StandIn.Pause(words[0] == "pause");
+                    break;
                 case "quit":
+                    StandIn.Quit();
                     return false;
                 default:
-                    Console.WriteLine("commands: run SECONDS | click PATH | drag FROM TO | key NAME | screen | quit");
+                    Console.WriteLine("commands: run SECONDS | click PATH | drag FROM TO | key NAME | gui LABEL | pause | resume | screen | quit");
                     break;
             }
         }
@@ -140,6 +183,13 @@ public static class Program
         if (button != null)
         {
             Console.WriteLine(path + " [button" + (button.enabled && button.interactable ? "" : ", disabled") + "]");
+        }
+        // An image shows its sprite's name and, when partly filled (a bar), its fill amount.
+        Image image = node.GetComponent<Image>();
+        if (image != null && image.enabled && (image.sprite != null || image.fillAmount < 1f))
+        {
+            Console.WriteLine(path + " [image" + (image.sprite != null ? " " + image.sprite.name : "")
+                + (image.fillAmount < 1f ? " " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "]");
         }
         for (int i = 0; i < node.childCount; i++)
         {

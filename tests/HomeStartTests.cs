@@ -23,6 +23,19 @@ public class HomeStartTests
         StandIn.Run(seconds);
     }
 
+    /// <summary>
+    /// Quits and starts the game again on the same save, as a player would.
+    /// </summary>
+    internal static void Restart()
+    {
+        string save = StandIn.DataPath;
+        StandIn.Reset();
+        StandIn.DataPath = save;
+        Program.RegisterScenes();
+        SceneManager.LoadScene("HomeScene");
+        StandIn.Run(1f);
+    }
+
     [Fact]
     public void HomeSceneOpensTheMainMenuWithTheProfilesCoins()
     {
