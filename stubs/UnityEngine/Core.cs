@@ -201,20 +201,50 @@ namespace UnityEngine
 		public static T FromJson<T>(string json) => System.Text.Json.JsonSerializer.Deserialize<T>(json, options);
 	}
 
-	// Never reaches a network.
+	// A real HTTP GET. Unity's frames follow the clock, so when asked the request has had as long as the game has run since it began.
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		public WWW(string url) { }
-		public bool isDone => true;
-		public float progress => 1f;
-		public string error => "offline";
-		public string text => "";
-		public override bool keepWaiting => false;
-		public void Dispose() { }
+		static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
+		readonly System.Threading.CancellationTokenSource cancel = new System.Threading.CancellationTokenSource();
+		readonly System.Threading.Tasks.Task<(string text, string error)> request;
+		readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		readonly float startedAt = Time.realtimeSinceStartup;
+
+		public WWW(string url) { request = Get(url, cancel.Token); }
+
+		static async System.Threading.Tasks.Task<(string, string)> Get(string url, System.Threading.CancellationToken token)
+		{
+			try
+			{
+				using (var answer = await client.GetAsync(url, token).ConfigureAwait(false))
+				{
+					string body = await answer.Content.ReadAsStringAsync(token).ConfigureAwait(false);
+					return (body, answer.IsSuccessStatusCode ? null : (int)answer.StatusCode + " " + answer.ReasonPhrase);
+				}
+			}
+			catch (Exception e) { return ("", e.Message); }
+		}
+
+		public bool isDone
+		{
+			get
+			{
+				double behind = Time.realtimeSinceStartup - startedAt - clock.Elapsed.TotalSeconds;
+				if (!request.IsCompleted && behind > 0) request.Wait(TimeSpan.FromSeconds(behind));
+				return request.IsCompleted;
+			}
+		}
+		public float progress => isDone ? 1f : 0f;
+		public string error => isDone ? request.Result.error : null;
+		public string text => isDone ? request.Result.text : "";
+		public override bool keepWaiting => !isDone;
+		public void Dispose() => cancel.Cancel();
 	}
 
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) => false;
+		// The label of the button the host presses in the next OnGUI pass.
+		internal static string pressed;
+		public static bool Button(Rect position, string text) => text == pressed;
 	}
 }

@@ -31,6 +31,10 @@ namespace UnityEngine
 		public static void Drag(GameObject from, GameObject to) => Engine.AsEvent(() => { EventSystems.Pointer.Drag(from, to); return true; });
 		public static void PressKey(KeyCode key) => Input.pendingKeys.Add(key);
 		public static void SetMouse(bool down, Vector3 position) => Input.SetMouse(down, position);
+		public static void PressGuiButton(string label) => GUI.pressed = label;
+		// The player going to the background (true) or coming back (false), and quitting.
+		public static void Pause(bool paused) => Engine.SendAll("OnApplicationPause", paused);
+		public static void Quit() => Engine.SendAll("OnApplicationQuit");
 	}
 
 	internal static class Engine
@@ -201,6 +205,9 @@ namespace UnityEngine
 				Physics2D.Tick(Time.deltaTime);
 				foreach (MonoBehaviour mb in snap)
 					if (!mb.destroyed && mb.isOn && mb.started) Messages.Send(mb, "LateUpdate");
+				foreach (MonoBehaviour mb in snap)
+					if (!mb.destroyed && mb.isOn && mb.started) Messages.Send(mb, "OnGUI");
+				GUI.pressed = null;
 				Coroutines.Tick(true);
 				ProcessDestroys();
 			}
@@ -217,8 +224,16 @@ namespace UnityEngine
 			finally { inFrame = outer; }
 		}
 
+		internal static void SendAll(string name, params object[] args)
+		{
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (!mb.destroyed && mb.isOn) Messages.Send(mb, name, args);
+		}
+
 		internal static void Reset()
 		{
+			// As when the player quits: every object gets OnDisable and OnDestroy, so no listener outlives it.
+			foreach (GameObject g in Roots()) DestroyNow(g);
 			foreach (GameObject g in objects) MarkDestroyed(g);
 			objects.Clear();
 			behaviours.Clear();
@@ -232,6 +247,7 @@ namespace UnityEngine
 			SceneManager.ResetState();
 			Time.ResetTime();
 			Input.ResetInput();
+			GUI.pressed = null;
 			Random.Reset();
 			UnityEngine.Purchasing.UnityPurchasing.StandInPays = false;
 			inFrame = false;

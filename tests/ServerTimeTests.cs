@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+using ZendaRa;
+
+/// <summary>
+/// Server time: with the framework's useServerTime on, the boot asks the settings asset's timeStampUrl for the time.
+/// </summary>
+[Collection("Engine")]
+public class ServerTimeTests
+{
+    /// <summary>
+    /// Starts the home scene as the host does, with the framework's inspector box useServerTime ticked and the
+    /// settings asset's timeStampUrl at url; returns the load event the framework gave.
+    /// </summary>
+    static LoadEvenetType? StartWithServerTime(string url, float seconds, float timeScale = 1f)
+    {
+        HomeStartTests.StartHomeScene(0f);
+        Time.timeScale = timeScale;
+        ZendaRaFramework framework = ZendaRaFramework.Instance;
+        framework.useServerTime = true;
+        Resources.Load<ZendaRaData>("GameData/ZendaRaData").networkConfig.timeStampUrl = url;
+        LoadEvenetType? given = null;
+        Action<LoadEvenetType> home = framework.loadEvent;
+        framework.loadEvent = e => { given = e; home(e); };
+        StandIn.Run(seconds);
+        return given;
+    }
+
+    [Fact]
+    public void TheBootTakesTheTimeFromTheTimeServer()
+    {
+        using (HttpListener server = TimeServer.Start(0))
+        {
+            Assert.Equal(LoadEvenetType.SUCCESS, StartWithServerTime(server.Prefixes.Single() + "timestamp", 2f));
+        }
+        Assert.True(ZendaRaFramework.Instance.WWWTimeIsDown());
+        long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        Assert.InRange(TimeManager.Instance.TimeStamp, now - 10, now + 10);
+        Assert.IsType<HomeSceneMainMenuContext>(Singleton<ContextManager>.Instance.PeekOrNull());
+    }
+
+    [Fact]
+    public void NoServerIsAServerErrorAndASilentOneATimeoutAndTheMenuStaysShut()
+    {
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        int port = ((IPEndPoint)silent.LocalEndpoint).Port;
+        // The connection is taken but never answered. Game time runs ten times as fast (as TimeMachine's cheat
+        // does), so the 20 s the boot waits pass in 2 s.
+        Assert.Equal(LoadEvenetType.NETWORK_TIMEOUT, StartWithServerTime("http://127.0.0.1:" + port + "/", 3f, 10f));
+        silent.Stop();
+        Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
+
+        Assert.Equal(LoadEvenetType.SERVER_ERROR, StartWithServerTime("http://127.0.0.1:" + port + "/", 2f));
+        Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
+    }
+}
