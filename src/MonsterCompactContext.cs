@@ -6,5 +6,5 @@ using ZendaRa;
 /// </summary>
 public class MonsterCompactContext : BaseContext
 {
-    public MonsterCompactContext() : base(new UIType("View/HomeScene/MonsterCompactView")) { }
+    public MonsterCompactContext() : base(new UIType("View/HomeScene/MonsterLabView")) { }
 }

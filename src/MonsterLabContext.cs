@@ -1,9 +1,6 @@
-using ZendaRa;
-
 /// <summary>
-/// Context for the monster merge screen (MonsterLabView).
+/// The lab's name for MonsterCompactContext: both open the one monster bag and merge screen (MonsterLabView).
 /// </summary>
-public class MonsterLabContext : BaseContext
+public class MonsterLabContext : MonsterCompactContext
 {
-    public MonsterLabContext() : base(new UIType("View/HomeScene/MonsterLabView")) { }
 }

@@ -143,6 +143,7 @@ public class WinView : BaseView
     private void GetDoubleReward()
     {
         AudioManager.Instance.PlayTone("UI_Click");
+        PlayerPrefs.SetString("ReturnType", "Normal");
         // Grants twice the stage reward in place of the normal payout, e.g. a reward of 50 gives
         // 100, since this path never runs OnClickQuit.
         GameData.Instance.profileList[0].Coins += GameData.Instance.stageDataDictionary[currStageId].CoinReward * 2;
