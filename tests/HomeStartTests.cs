@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,6 +18,8 @@ public class HomeStartTests
     internal static void StartHomeScene(float seconds)
     {
         StandIn.Reset();
+        // A new run of the program has no last scene; this test process keeps the one of the test before.
+        typeof(SMSceneManager).GetField("lastScene", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         StandIn.DataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Program.RegisterScenes();
         SceneManager.LoadScene("HomeScene");
