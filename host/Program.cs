@@ -1,6 +1,7 @@
 // The host: plays the Unity player's part for the game's scripts (scene setup, the frame loop, typed input).
 // It is not the engine; the engine's stand-in is in stubs/.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -57,7 +58,7 @@ public static class Program
         new GameObject("HomeSceneManager").AddComponent<HomeSceneManager>();
     }
 
-    static void BuildFightScene()
+    public static void BuildFightScene()
     {
         GameObject camera = new GameObject("Main Camera");
         camera.tag = "MainCamera";
@@ -69,7 +70,7 @@ public static class Program
         uiRoot.AddComponent<Canvas>();
         uiRoot.AddComponent<CanvasScaler>();
 
-        new GameObject("BGRoot").tag = "BGRoot";
+        BuildFightBackground();
         new GameObject("TimeController").AddComponent<TimeController>();
         new GameObject("DropPackManager").AddComponent<DropPackManager>();
 
@@ -88,6 +89,66 @@ public static class Program
         };
         manager.PlayerBase = playerBase;
         manager.EnemyBase = enemyBase;
+    }
+
+    /// <summary>
+    /// The fight's background under the object tagged "BGRoot", which holds the BackGroundManager: a loop layer of
+    /// two strips, a far layer under a parent in pixel units (LayerScaleAndMove sets its x in hundredths), a sky
+    /// that stays with the camera, drifting clouds, a tiled ground and random particles.
+    /// </summary>
+    static void BuildFightBackground()
+    {
+        GameObject bgRoot = new GameObject("BGRoot");
+        bgRoot.tag = "BGRoot";
+        BackGroundManager backGround = bgRoot.AddComponent<BackGroundManager>();
+
+        Transform loopLayer = new GameObject("LoopLayer").transform;
+        loopLayer.SetParent(bgRoot.transform, false);
+        for (int i = 0; i < 2; i++)
+        {
+            Transform strip = new GameObject(i.ToString()).transform;
+            strip.SetParent(loopLayer, false);
+            strip.localPosition = new Vector3(i * 20f, 0f, 0f);
+        }
+        backGround.loopBackgroundConfig = new LoopBackgroundConfig
+        {
+            offset = 1f,
+            loopBackgroundLayerList = new List<LoopBackgroundLayerObject> { new LoopBackgroundLayerObject { rootLayerTransform = loopLayer } }
+        };
+
+        Transform layers = new GameObject("Layers").transform;
+        layers.SetParent(bgRoot.transform, false);
+        layers.localScale = new Vector3(0.01f, 0.01f, 1f);
+        Transform farLayer = new GameObject("FarLayer").transform;
+        farLayer.SetParent(layers, false);
+        backGround.layerScaleObjectList = new List<LayerScaleObject> { new LayerScaleObject { layerRoot = farLayer, virtualDistance = 0.5f } };
+
+        Transform sky = new GameObject("Sky").transform;
+        sky.SetParent(bgRoot.transform, false);
+        backGround.moveWithCameraObject = new MoveWithCameraObject { transformArray = new[] { sky } };
+
+        Transform clouds = new GameObject("Clouds").transform;
+        clouds.SetParent(bgRoot.transform, false);
+        clouds.localPosition = new Vector3(0f, 3f, 0f);
+        backGround.movingObjectList = new List<MovingObject>
+        {
+            new MovingObject { prefabArray = new[] { Resources.Load<GameObject>("Prefab/BackGround/Cloud") }, distance = 10f, moveVelocityFractor = 0.5f, moveDirection = Direction.Left, count = 3, parent = clouds }
+        };
+
+        Transform ground = new GameObject("Ground").transform;
+        ground.SetParent(bgRoot.transform, false);
+        ground.localPosition = new Vector3(0f, -3f, 0f);
+        backGround.tiledGroundObjectList = new List<TiledGroundObject>
+        {
+            new TiledGroundObject { parent = ground, groundCellPath = "Prefab/BackGround/GroundCell", count = 5, cellWidth = 4f }
+        };
+
+        Transform particles = new GameObject("Particles").transform;
+        particles.SetParent(bgRoot.transform, false);
+        backGround.randomParticleObjectList = new List<RandomParticleObject>
+        {
+            new RandomParticleObject { parent = particles, effectType = "BackGroundParticle", minPosition = new Vector3(-8f, -2f, 0f), maxPosition = new Vector3(8f, 3f, 0f), minInterval = 1f, maxInterval = 3f, amount = 2 }
+        };
     }
 
     /// <summary>

@@ -20,6 +20,9 @@ namespace ZendaRa
 
         public List<MovingObject> movingObjectList;
 
+        public List<TiledGroundObject> tiledGroundObjectList;
+        public List<RandomParticleObject> randomParticleObjectList;
+
         void Awake()
         {
             Instance = this;
@@ -37,6 +40,16 @@ namespace ZendaRa
                 movingObjectList[i].Init();
             }
 
+            for (int i = 0; i < tiledGroundObjectList.Count; i++)
+            {
+                tiledGroundObjectList[i].Init();
+            }
+
+            for (int i = 0; i < randomParticleObjectList.Count; i++)
+            {
+                randomParticleObjectList[i].Init();
+            }
+
             for (int i = 0; i < loopBackgroundConfig.loopBackgroundLayerList.Count; i++)
             {
                 // CameraMove.Instance must already exist when Start runs, since the screen width
@@ -52,6 +65,11 @@ namespace ZendaRa
             for (int i = 0; i < movingObjectList.Count; i++)
             {
                 movingObjectList[i].Update();
+            }
+
+            for (int i = 0; i < randomParticleObjectList.Count; i++)
+            {
+                randomParticleObjectList[i].Update();
             }
         }
 
