@@ -16,12 +16,6 @@ public class FightSkillEndlessTests
 {
     const string Hud = "UIRoot/FightSceneView/";
 
-    static void Click(string path)
-    {
-        StandIn.Click(Program.FindPath(path));
-        StandIn.Run(1f);
-    }
-
     /// <summary>
     /// Runs frames until the condition holds, for at most that long; returns the time it took.
     /// </summary>
@@ -34,14 +28,6 @@ public class FightSkillEndlessTests
         }
         Assert.True(condition());
         return Time.realtimeSinceStartup - start;
-    }
-
-    static void KillAll(List<Character> team)
-    {
-        foreach (Character unit in team.ToArray())
-        {
-            unit.SetBlood(0, true, false);
-        }
     }
 
     /// <summary>
@@ -63,10 +49,10 @@ public class FightSkillEndlessTests
         HomeStartTests.StartHomeScene(2f);
         // A quality-4 monster (120) and a quality-0 one: only the first gets an icon.
         GameData.Instance.profileList[0].BattleMonster = new[] { "12001", "10001" };
-        Click("UIRoot/GuideView(Clone)/CancelGuide");
-        Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
-        Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
-        Click("UIRoot/DungeonInfoView/bg/Button_start");
+        FightTests.Click("UIRoot/GuideView(Clone)/CancelGuide");
+        FightTests.Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
+        FightTests.Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
+        FightTests.Click("UIRoot/DungeonInfoView/bg/Button_start");
 
         Transform skill = Program.FindPath(Hud + "skillPanel/Skill(Clone)").transform;
         Button icon = skill.Find("Icon").GetComponent<Button>();
@@ -91,10 +77,10 @@ public class FightSkillEndlessTests
         // An enemy of quality 4 casts its skill by itself; the player's units stand still.
         HomeStartTests.StartHomeScene(2f);
         GameData.Instance.stageDataDictionary["1001"].FirstWave = new[] { "12101" };
-        Click("UIRoot/GuideView(Clone)/CancelGuide");
-        Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
-        Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
-        Click("UIRoot/DungeonInfoView/bg/Button_start");
+        FightTests.Click("UIRoot/GuideView(Clone)/CancelGuide");
+        FightTests.Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
+        FightTests.Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
+        FightTests.Click("UIRoot/DungeonInfoView/bg/Button_start");
         RunUntil(() => PausedFor(MonsterLoader.Instance.OpponentTeamList[0]), 20f);
     }
 
@@ -108,15 +94,15 @@ public class FightSkillEndlessTests
         Console.SetOut(log);
         try
         {
-            Click("UIRoot/GuideView(Clone)/CancelGuide");
-            Click("UIRoot/HomeSceneMainMenuView/EndlessBtn");
+            FightTests.Click("UIRoot/GuideView(Clone)/CancelGuide");
+            FightTests.Click("UIRoot/HomeSceneMainMenuView/EndlessBtn");
             MonsterLoader loader = MonsterLoader.Instance;
             int kills = 0;
             foreach (string stage in new[] { "2000", "2001" })
             {
                 Assert.Equal(GameData.Instance.stageDataDictionary[stage].FirstWave.Length, loader.OpponentTeamList.Count);
                 kills += loader.OpponentTeamList.Count;
-                KillAll(loader.OpponentTeamList);
+                FightTests.KillAll(loader.OpponentTeamList);
                 StandIn.Run(5f);
             }
             Assert.Equal(GameData.Instance.stageDataDictionary["2002"].FirstWave.Length, loader.OpponentTeamList.Count);
@@ -125,7 +111,7 @@ public class FightSkillEndlessTests
             Assert.Contains("Leaderboard score: " + kills, log.ToString());
 
             // The run ends when the team falls: the result screen shows the kills and the gold dropped.
-            KillAll(loader.PlayerTeamList);
+            FightTests.KillAll(loader.PlayerTeamList);
             StandIn.Run(3f);
             Assert.IsType<WinViewContext>(Singleton<ContextManager>.Instance.PeekOrNull());
             Assert.Equal(kills.ToString(), Program.FindPath("UIRoot/WinView/BG/BG/BG/EndlessPanel/HighKillNum").GetComponent<Text>().text);
@@ -135,11 +121,11 @@ public class FightSkillEndlessTests
             Assert.Equal(coins + gold, GameData.Instance.profileList[0].Coins);
 
             // A worse run leaves the saved best as it was and submits nothing.
-            Click("UIRoot/WinView/BG/BG/BG/EndlessPanel/Button_quit_endless");
+            FightTests.Click("UIRoot/WinView/BG/BG/BG/EndlessPanel/Button_quit_endless");
             log.GetStringBuilder().Clear();
-            Click("UIRoot/HomeSceneMainMenuView/EndlessBtn");
+            FightTests.Click("UIRoot/HomeSceneMainMenuView/EndlessBtn");
             MonsterLoader.Instance.OpponentTeamList[0].SetBlood(0, true, false);
-            KillAll(MonsterLoader.Instance.PlayerTeamList);
+            FightTests.KillAll(MonsterLoader.Instance.PlayerTeamList);
             StandIn.Run(3f);
             Assert.Equal("1", Program.FindPath("UIRoot/WinView/BG/BG/BG/EndlessPanel/HighKillNum").GetComponent<Text>().text);
             Assert.Equal(kills.ToString(), GameData.Instance.profileList[0].EndlessScore);

@@ -14,7 +14,7 @@ public class FightTests
 {
     const string WaveLabel = "UIRoot/FightSceneView/MainMissionWavePanel/monsterWaveNumMainMission";
 
-    static void Click(string path)
+    internal static void Click(string path)
     {
         StandIn.Click(Program.FindPath(path));
         StandIn.Run(1f);
@@ -34,7 +34,7 @@ public class FightTests
         return MonsterLoader.Instance;
     }
 
-    static void KillAll(List<Character> team)
+    internal static void KillAll(List<Character> team)
     {
         foreach (Character unit in team.ToArray())
         {
