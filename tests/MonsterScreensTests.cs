@@ -46,7 +46,7 @@ public class MonsterScreensTests
         // Closing goes back to the collection and takes the model along.
         Click("MonsterInfoView/button_close");
         Assert.IsType<MonsterViewContext>(Top());
-        Assert.Null(Program.FindPath("UIRoot/MonsterInfoView"));
+        Assert.Null(GameObject.Find("UIRoot").transform.Find("MonsterInfoView"));
         Assert.Equal(roots, StandIn.Roots.Length);
     }
 
