@@ -49,10 +49,7 @@ public class FightSkillEndlessTests
         HomeStartTests.StartHomeScene(2f);
         // A quality-4 monster (120) and a quality-0 one: only the first gets an icon.
         GameData.Instance.profileList[0].BattleMonster = new[] { "12001", "10001" };
-        FightTests.Click("UIRoot/GuideView(Clone)/CancelGuide");
-        FightTests.Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
-        FightTests.Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
-        FightTests.Click("UIRoot/DungeonInfoView/bg/Button_start");
+        FightTests.SkipGuideAndStartFirstStage();
 
         Transform skill = Program.FindPath(Hud + "skillPanel/Skill(Clone)").transform;
         Button icon = skill.Find("Icon").GetComponent<Button>();
@@ -77,10 +74,7 @@ public class FightSkillEndlessTests
         // An enemy of quality 4 casts its skill by itself; the player's units stand still.
         HomeStartTests.StartHomeScene(2f);
         GameData.Instance.stageDataDictionary["1001"].FirstWave = new[] { "12101" };
-        FightTests.Click("UIRoot/GuideView(Clone)/CancelGuide");
-        FightTests.Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
-        FightTests.Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
-        FightTests.Click("UIRoot/DungeonInfoView/bg/Button_start");
+        FightTests.SkipGuideAndStartFirstStage();
         RunUntil(() => PausedFor(MonsterLoader.Instance.OpponentTeamList[0]), 20f);
     }
 

@@ -34,6 +34,17 @@ public class FightTests
         return MonsterLoader.Instance;
     }
 
+    /// <summary>
+    /// Skips the tutorial, then Adventure, stage 1 and start, as a player does.
+    /// </summary>
+    internal static void SkipGuideAndStartFirstStage()
+    {
+        Click("UIRoot/GuideView(Clone)/CancelGuide");
+        Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
+        Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
+        Click("UIRoot/DungeonInfoView/bg/Button_start");
+    }
+
     internal static void KillAll(List<Character> team)
     {
         foreach (Character unit in team.ToArray())
@@ -60,10 +71,7 @@ public class FightTests
         HomeStartTests.StartHomeScene(2f);
         // Four monsters of quality 1 against the stage's two of quality 0.
         GameData.Instance.profileList[0].BattleMonster = new[] { "10201", "10301", "10401", "10501" };
-        Click("UIRoot/GuideView(Clone)/CancelGuide");
-        Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
-        Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
-        Click("UIRoot/DungeonInfoView/bg/Button_start");
+        SkipGuideAndStartFirstStage();
 
         Assert.Equal(4, MonsterLoader.Instance.PlayerTeamList.Count);
         Assert.Equal(GameData.Instance.stageDataDictionary["1001"].FirstWave.Length, MonsterLoader.Instance.OpponentTeamList.Count);
