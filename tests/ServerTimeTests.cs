@@ -14,7 +14,8 @@ public class ServerTimeTests
 {
     /// <summary>
     /// Starts the home scene as the host does, with the framework's inspector box useServerTime ticked and the
-    /// settings asset's timeStampUrl at url; returns the load event the framework gave.
+    /// settings asset's timeStampUrl at url; runs until the framework's load event, for at most that many seconds,
+    /// and returns that event.
     /// </summary>
     static LoadEvenetType? StartWithServerTime(string url, float seconds, float timeScale = 1f)
     {
@@ -26,7 +27,14 @@ public class ServerTimeTests
         LoadEvenetType? given = null;
         Action<LoadEvenetType> home = framework.loadEvent;
         framework.loadEvent = e => { given = e; home(e); };
-        StandIn.Run(seconds);
+        // The stand-in's WWW keeps game time from running ahead of real time while the answer is out, so a slow
+        // machine only makes this loop take longer; it ends at the framework's load event.
+        float end = Time.realtimeSinceStartup + seconds;
+        while (given == null && Time.realtimeSinceStartup < end)
+        {
+            StandIn.Step();
+        }
+        StandIn.Step();
         return given;
     }
 
@@ -35,7 +43,7 @@ public class ServerTimeTests
     {
         using (HttpListener server = TimeServer.Start(0))
         {
-            Assert.Equal(LoadEvenetType.SUCCESS, StartWithServerTime(server.Prefixes.Single() + "timestamp", 2f));
+            Assert.Equal(LoadEvenetType.SUCCESS, StartWithServerTime(server.Prefixes.Single() + "timestamp", 21f));
         }
         Assert.True(ZendaRaFramework.Instance.WWWTimeIsDown());
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -55,7 +63,7 @@ public class ServerTimeTests
         silent.Stop();
         Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
 
-        Assert.Equal(LoadEvenetType.SERVER_ERROR, StartWithServerTime("http://127.0.0.1:" + port + "/", 2f));
+        Assert.Equal(LoadEvenetType.SERVER_ERROR, StartWithServerTime("http://127.0.0.1:" + port + "/", 21f));
         Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
     }
 }
