@@ -71,7 +71,7 @@ public static class Program
         uiRoot.AddComponent<CanvasScaler>();
 
         BuildFightBackground();
-        new GameObject("TimeController").AddComponent<TimeController>();
+        new GameObject("TimeController", typeof(TimeController), typeof(TimeMachine));
         new GameObject("DropPackManager").AddComponent<DropPackManager>();
 
         GameObject playerBase = new GameObject("PlayerBase");

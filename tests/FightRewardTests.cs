@@ -68,6 +68,23 @@ public class FightRewardTests
     }
 
     [Fact]
+    public void TheTimeKeysStepTheSpeedAndSpaceHoldsTheFightUntilPressedAgain()
+    {
+        StartFirstStage(true);
+        EndFight(KeyCode.UpArrow);
+        Assert.Equal(1.2f, Time.timeScale, 3);
+
+        EndFight(KeyCode.Space);
+        StandIn.Run(60f);
+        Assert.IsType<FightViewContext>(Singleton<ContextManager>.Instance.PeekOrNull());
+
+        EndFight(KeyCode.Space);
+        Assert.Equal(1f, Time.timeScale);
+        StandIn.Run(60f);
+        Assert.IsNotType<FightViewContext>(Singleton<ContextManager>.Instance.PeekOrNull());
+    }
+
+    [Fact]
     public void AWonStageUnlocksTheNextAndItsClosePaysTheRewardAndOpensTheMap()
     {
         StartFirstStage(true);

@@ -81,4 +81,17 @@ public class UiTests
         StandIn.Click(Find("DeployView/ShowPanel/MonsterUpLine0"));
         Assert.Empty(profile.BattleMonster);
     }
+
+    [Fact]
+    public void TheTeamViewsRowOfOwnedMonstersSettlesOnTheNearestItem()
+    {
+        StandIn.Click(Find("HomeSceneMainMenuView/embattle"));
+        StandIn.Run(0.5f);
+        RectTransform row = (RectTransform)Find("DeployView/TheArmyYouHave/Scroll/Mask/RollGrid").transform;
+        float spacing = row.GetComponent<RollHelper>().itemSpacing;
+
+        row.anchoredPosition = new Vector2(-1.3f * spacing, 0f);
+        StandIn.Run(8f);
+        Assert.Equal(-spacing, row.anchoredPosition.x, 0);
+    }
 }
