@@ -17,10 +17,7 @@ public class FightBootTests
     public void TheBackgroundFollowsTheCameraAndItsCloudsGroundAndParticlesRun()
     {
         HomeStartTests.StartHomeScene(2f);
-        StandIn.Click(Program.FindPath("UIRoot/HomeSceneMainMenuView/OrdinaryBtn"));
-        StandIn.Click(Program.FindPath("UIRoot/MapView/DungeonsList/0/ActiveButton"));
-        StandIn.Click(Program.FindPath("UIRoot/DungeonInfoView/bg/Button_start"));
-        StandIn.Run(1f);
+        FightTests.StartFirstStage();
 
         Transform ground = Program.FindPath("BGRoot/Ground").transform;
         Assert.Equal(new[] { -8f, -4f, 0f, 4f, 8f }, ground.Cast<Transform>().Select(t => t.localPosition.x));

@@ -19,12 +19,12 @@ public class FightRewardTests
         HomeStartTests.StartHomeScene(2f);
         if (skipGuide)
         {
-            StandIn.Click(Program.FindPath("UIRoot/GuideView(Clone)/CancelGuide"));
+            FightTests.SkipGuideAndStartFirstStage();
         }
-        StandIn.Click(Program.FindPath("UIRoot/HomeSceneMainMenuView/OrdinaryBtn"));
-        StandIn.Click(Program.FindPath("UIRoot/MapView/DungeonsList/0/ActiveButton"));
-        StandIn.Click(Program.FindPath("UIRoot/DungeonInfoView/bg/Button_start"));
-        StandIn.Run(2f);
+        else
+        {
+            FightTests.StartFirstStage();
+        }
     }
 
     /// <summary>

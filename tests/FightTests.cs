@@ -35,14 +35,22 @@ public class FightTests
     }
 
     /// <summary>
-    /// Skips the tutorial, then Adventure, stage 1 and start, as a player does.
+    /// Adventure, stage 1 and start, as a player does.
+    /// </summary>
+    internal static void StartFirstStage()
+    {
+        Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
+        Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
+        Click("UIRoot/DungeonInfoView/bg/Button_start");
+    }
+
+    /// <summary>
+    /// Skips the tutorial, then starts stage 1.
     /// </summary>
     internal static void SkipGuideAndStartFirstStage()
     {
         Click("UIRoot/GuideView(Clone)/CancelGuide");
-        Click("UIRoot/HomeSceneMainMenuView/OrdinaryBtn");
-        Click("UIRoot/MapView/DungeonsList/0/ActiveButton");
-        Click("UIRoot/DungeonInfoView/bg/Button_start");
+        StartFirstStage();
     }
 
     internal static void KillAll(List<Character> team)
