@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using ZendaRa;
 
@@ -23,11 +24,11 @@ public class AIData : ZendaRaObject
         var values = line.Split('\t');
         Id = values[0];
         triggerTimes = int.Parse(values[1]);
-        triggerChance = float.Parse(values[2]);
+        triggerChance = float.Parse(values[2], CultureInfo.InvariantCulture);
         // Any text other than exactly "0" counts as true.
         forward = values[3] == "0" ? false : true;
-        dodgeDistancemin = float.Parse(values[4]);
-        dodgeDistancemax = float.Parse(values[5]);
+        dodgeDistancemin = float.Parse(values[4], CultureInfo.InvariantCulture);
+        dodgeDistancemax = float.Parse(values[5], CultureInfo.InvariantCulture);
         animationName = values[6];
     }
 }

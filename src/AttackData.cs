@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using ZendaRa;
 
@@ -31,25 +32,25 @@ public class AttackData : ZendaRaObject
         id = values[0];
         // Parsed as float and then truncated to int, so "2.0" and "2" both give 2, and "2.9" gives
         // 2.
-        AttackType = (AttackType)(int)float.Parse(values[1]);
+        AttackType = (AttackType)(int)float.Parse(values[1], CultureInfo.InvariantCulture);
         Name = values[2];
         Description = values[3];
         SkillDescription = values[4];
         PropIcon = values[5];
-        PropType = (PropType)(int)float.Parse(values[6]);
+        PropType = (PropType)(int)float.Parse(values[6], CultureInfo.InvariantCulture);
         // Column 7 holds a list that TableUtil.LoadStringArray expands into separate segment ids.
         Segments = TableUtil.LoadStringArray(values[7]);
         AnimationName = values[8];
         // Any text other than exactly "0" counts as true.
         CdBeforeUsed = values[9] == "0" ? false : true;
-        Cd = float.Parse(values[10]);
+        Cd = float.Parse(values[10], CultureInfo.InvariantCulture);
         IsActive = int.Parse(values[11]);
-        SkillTargetType = (AttackTargetType)(int)float.Parse(values[12]);
+        SkillTargetType = (AttackTargetType)(int)float.Parse(values[12], CultureInfo.InvariantCulture);
         SkillLevelId = values[13];
         CoinNeed = int.Parse(values[14]);
         _DiamondNeed = int.Parse(values[15]);
         SkillDemage = int.Parse(values[16]);
-        Pausetime = float.Parse(values[17]);
+        Pausetime = float.Parse(values[17], CultureInfo.InvariantCulture);
     }
 
     /// <summary>

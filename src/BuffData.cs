@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using ZendaRa;
 
@@ -21,10 +22,10 @@ public class BuffData : ZendaRaObject
         var values = line.Split('\t');
         Id = values[0];
         // The enum column may be written as a float; it is truncated, so "1.0" gives 1.
-        buffType = (BuffType)(int)float.Parse(values[1]);
-        value = float.Parse(values[2]);
-        duration = float.Parse(values[3]);
-        interval = float.Parse(values[4]);
+        buffType = (BuffType)(int)float.Parse(values[1], CultureInfo.InvariantCulture);
+        value = float.Parse(values[2], CultureInfo.InvariantCulture);
+        duration = float.Parse(values[3], CultureInfo.InvariantCulture);
+        interval = float.Parse(values[4], CultureInfo.InvariantCulture);
         effectResourcePath = values[5];
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using UnityEngine;
@@ -51,7 +52,7 @@ public class GuideData : ZendaRaObject
 		imagePath = values[8];
 		AreaName = values[9];
 		haveAHand = values[10] == "0" ? false : true;
-		handRotate = float.Parse(values[11]);
+		handRotate = float.Parse(values[11], CultureInfo.InvariantCulture);
 		handOffsetX = int.Parse(values[12]);
 		handOffsetY = int.Parse(values[13]);
 		haveAConverstation = values[14] == "0" ? false : true;

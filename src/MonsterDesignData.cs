@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using UnityEngine;
@@ -49,14 +50,14 @@ public class MonsterData : ZendaRaObject
 		name = values[2];
 		describe = values[3];
 		count = int.Parse(values[4]);
-		bornGap = float.Parse(values[5]);
+		bornGap = float.Parse(values[5], CultureInfo.InvariantCulture);
 		// Going through float first accepts "3.0" in the sheet; the cast truncates toward zero, so
 		// "3.9" becomes 3.
-		selfType = (CharacterType)(int)(float.Parse(values[6]));
-		speedforward = float.Parse(values[7]);
-		speedback = float.Parse(values[8]);
-		warningDistance = float.Parse(values[9]);
-		speedwarning = float.Parse(values[10]);
+		selfType = (CharacterType)(int)(float.Parse(values[6], CultureInfo.InvariantCulture));
+		speedforward = float.Parse(values[7], CultureInfo.InvariantCulture);
+		speedback = float.Parse(values[8], CultureInfo.InvariantCulture);
+		warningDistance = float.Parse(values[9], CultureInfo.InvariantCulture);
+		speedwarning = float.Parse(values[10], CultureInfo.InvariantCulture);
 		warningAnim = values[11];
 		// The cell text is handed whole to TableUtil.LoadFloatArray, so its inner separator is set
 		// there rather than by the tab split.
@@ -65,16 +66,16 @@ public class MonsterData : ZendaRaObject
 		attackId1 = values[14];
 		attackId2 = values[15];
 		Skill = values[16];
-		deathType = (DeathType)(int)(float.Parse(values[17]));
-		Mass = float.Parse(values[18]);
+		deathType = (DeathType)(int)(float.Parse(values[17], CultureInfo.InvariantCulture));
+		Mass = float.Parse(values[18], CultureInfo.InvariantCulture);
 		DeathSpecialEffect = values[19];
 		deathTone = values[20];
 		// SortingOrder, SellingPrice and the other int columns reject decimals, unlike the enum
 		// columns above.
 		SortingOrder = int.Parse(values[21]);
 		SellingPrice = int.Parse(values[22]);
-		Scale = float.Parse(values[23]);
-		Crit = float.Parse(values[24]);
+		Scale = float.Parse(values[23], CultureInfo.InvariantCulture);
+		Crit = float.Parse(values[24], CultureInfo.InvariantCulture);
 	}
 }
 public class MonsterDataManager

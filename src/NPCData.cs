@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using UnityEngine;
@@ -36,7 +37,7 @@ public class NPCData : ZendaRaObject
 		aiId = values[5];
 		skinName = values[6];
 		dropPackageId = values[7];
-		dropChance = float.Parse(values[8]);
+		dropChance = float.Parse(values[8], CultureInfo.InvariantCulture);
 	}
 }
 public class NPCDataManager

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using UnityEngine;
@@ -46,26 +47,26 @@ public class ProjectileData : ZendaRaObject
 	{
 		string[] values = line.Split('\t');
 		Id = values[0];
-		pathType = (PathType)(int)(float.Parse(values[1]));
-		attackTeamType = (AttackTeamType)(int)(float.Parse(values[2]));
-		attackTargetType = (AttackTargetType)(int)(float.Parse(values[3]));
-		rotateType = (RotateType)(int)(float.Parse(values[4]));
-		passThroughType = (PassThroughType)(int)(float.Parse(values[5]));
+		pathType = (PathType)(int)(float.Parse(values[1], CultureInfo.InvariantCulture));
+		attackTeamType = (AttackTeamType)(int)(float.Parse(values[2], CultureInfo.InvariantCulture));
+		attackTargetType = (AttackTargetType)(int)(float.Parse(values[3], CultureInfo.InvariantCulture));
+		rotateType = (RotateType)(int)(float.Parse(values[4], CultureInfo.InvariantCulture));
+		passThroughType = (PassThroughType)(int)(float.Parse(values[5], CultureInfo.InvariantCulture));
 		passnumber = int.Parse(values[6]);
 		// The offset and size cells are parsed by TableUtil.LoadVector2, so both parts of a vector
 		// share one cell.
 		projectileOffset = TableUtil.LoadVector2(values[7]);
-		boxType = (BoxType)(int)(float.Parse(values[8]));
+		boxType = (BoxType)(int)(float.Parse(values[8], CultureInfo.InvariantCulture));
 		projectileBoxSize = TableUtil.LoadVector2(values[9]);
-		degree = float.Parse(values[10]);
+		degree = float.Parse(values[10], CultureInfo.InvariantCulture);
 		particleOffset = TableUtil.LoadVector2(values[11]);
-		delayTime = float.Parse(values[12]);
-		distance = float.Parse(values[13]);
-		speed = float.Parse(values[14]);
-		parentShiftTime = float.Parse(values[15]);
-		parentShift = float.Parse(values[16]);
+		delayTime = float.Parse(values[12], CultureInfo.InvariantCulture);
+		distance = float.Parse(values[13], CultureInfo.InvariantCulture);
+		speed = float.Parse(values[14], CultureInfo.InvariantCulture);
+		parentShiftTime = float.Parse(values[15], CultureInfo.InvariantCulture);
+		parentShift = float.Parse(values[16], CultureInfo.InvariantCulture);
 		resourcePath = values[17];
-		particleLayerFactor = float.Parse(values[18]);
+		particleLayerFactor = float.Parse(values[18], CultureInfo.InvariantCulture);
 		damageLength = int.Parse(values[19]);
 		damageBoxs = values[20];
 		toneId = values[21];

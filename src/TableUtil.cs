@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -13,7 +14,7 @@ public static class TableUtil
 
     public static float[] LoadFloatArray(string cell)
     {
-        return Array.ConvertAll(cell.Split('|'), float.Parse);
+        return Array.ConvertAll(cell.Split('|'), s => float.Parse(s, CultureInfo.InvariantCulture));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -100,6 +101,30 @@ public class DataTests
     {
         var rows = new[] { "1001\t0\t1\t10001\t-1\t-1\t100\t-1", "1001\t0\t1\t10101\t-1\t-1\t50\t-1" }.Select(line => new StageData(line)).ToList();
         Assert.Throws<ArgumentException>(() => rows.ToDictionary(dd => dd.Id, dd => dd));
+    }
+
+    [Fact]
+    public void DottedDecimalsLoadTheSameUnderACommaDecimalCulture()
+    {
+        NewSave();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GameData gd = Load();
+            Assert.Equal(1.5f, gd.attackDataDictionary["1001"].Cd);
+            Assert.Equal(1.5f, gd.monsterDataDictionary["100"].speedwarning);
+            Assert.Equal(0.5f, gd.nPCDataDictionary["10001"].dropChance);
+            Assert.Equal(0.1f, gd.damageBoxDataDictionary["100111"].duration);
+            Assert.Equal(new Vector2(0.5f, 0.5f), gd.projectileDataDictionary["10011"].projectileBoxSize);
+            Assert.Equal(0.5f, gd.globalDataDictionary["10"].value[4]);
+            Assert.Equal(1.5f, new AIData("1\t1\t0.5\t1\t0.5\t1.5\tAttack").dodgeDistancemax);
+            Assert.Equal(2.5f, new BuffData("1\t4\t0.5\t2.5\t0.5\t-1").duration);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
