@@ -22,13 +22,13 @@ public class AIDataManager
         string path = string.Format("{0}{1}", PathUtil.GetTableDataPath(), "AIData");
         var textAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
         // Splitting on '\n' leaves '\r' on Windows line endings; the Trim below strips it along
-        // with surrounding whitespace.
+        // with surrounding spaces, but not tabs, so empty edge cells keep their columns.
         var row = textAsset.text.Split('\n');
         foreach (var r in row)
         {
-            string lineText = r.Trim();
+            string lineText = r.Trim(' ', '\r');
             // skip empty line
-            if (lineText.Length > 0)
+            if (lineText.Trim().Length > 0)
             {
                 var obj = new AIData(lineText);
                 list.Add(obj);

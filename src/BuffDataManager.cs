@@ -25,9 +25,9 @@ public class BuffDataManager
         var row = textAsset.text.Split('\n');
         foreach (var r in row)
         {
-            string lineText = r.Trim();
+            string lineText = r.Trim(' ', '\r');
             // skip empty line
-            if (lineText.Length > 0)
+            if (lineText.Trim().Length > 0)
             {
                 var obj = new BuffData(lineText);
                 list.Add(obj);

@@ -25,9 +25,9 @@ public class ChapterDataManager
         var row = textAsset.text.Split('\n');
         foreach (var r in row)
         {
-            string lineText = r.Trim();
+            string lineText = r.Trim(' ', '\r');
             // skip empty line
-            if (lineText.Length > 0)
+            if (lineText.Trim().Length > 0)
             {
                 var obj = new ChapterData(lineText);
                 list.Add(obj);

@@ -85,8 +85,8 @@ public class GuideDataManager
 		{
 			// Trim also strips the carriage return left by Windows line endings, so CRLF files
 			// load the same as LF.
-			string	line = lines[i].Trim();
-			if (line.Length <= 0)
+			string	line = lines[i].Trim(' ', '\r');
+			if (line.Trim().Length <= 0)
 				continue;
 			
 			GuideData	data = new GuideData(line);

@@ -97,8 +97,8 @@ public class MonsterDataManager
 		string[]	lines = textAsset.text.Split('\n');
 		for (int i=0; i<lines.Length; ++i)
 		{
-			string	line = lines[i].Trim();
-			if (line.Length <= 0)
+			string	line = lines[i].Trim(' ', '\r');
+			if (line.Trim().Length <= 0)
 				continue;
 			
 			MonsterData	data = new MonsterData(line);

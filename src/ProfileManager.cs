@@ -25,8 +25,8 @@ public class ProfileManager
 		string[]	lines = textAsset.text.Split('\n');
 		for (int i=0; i<lines.Length; ++i)
 		{
-			string	line = lines[i].Trim();
-			if (line.Length <= 0)
+			string	line = lines[i].Trim(' ', '\r');
+			if (line.Trim().Length <= 0)
 				continue;
 			
 			Profile	data = new Profile(line);

@@ -96,8 +96,8 @@ public class ProjectileDataManager
 		{
 			// Trimming removes a trailing carriage return, and whitespace-only lines are then
 			// skipped.
-			string	line = lines[i].Trim();
-			if (line.Length <= 0)
+			string	line = lines[i].Trim(' ', '\r');
+			if (line.Trim().Length <= 0)
 				continue;
 			
 			ProjectileData	data = new ProjectileData(line);

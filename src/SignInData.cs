@@ -49,8 +49,8 @@ public class SignInDataManager
 		for (int i=0; i<lines.Length; ++i)
 		{
 			// Trim removes the '\r' that CRLF files leave on each line.
-			string	line = lines[i].Trim();
-			if (line.Length <= 0)
+			string	line = lines[i].Trim(' ', '\r');
+			if (line.Trim().Length <= 0)
 				continue;
 			
 			SignInData	data = new SignInData(line);

@@ -27,8 +27,8 @@ public class StageDataManager
 		{
 			// Trim handles CRLF endings, and blank lines, including a trailing newline, are
 			// skipped.
-			string	line = lines[i].Trim();
-			if (line.Length <= 0)
+			string	line = lines[i].Trim(' ', '\r');
+			if (line.Trim().Length <= 0)
 				continue;
 			
 			StageData	data = new StageData(line);

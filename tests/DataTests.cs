@@ -128,10 +128,30 @@ public class DataTests
     }
 
     [Fact]
+    public void ARowEndingInEmptyCellsKeepsThem()
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "GameData", "TableData", "GuideData.txt");
+        string shipped = File.ReadAllText(file);
+        try
+        {
+            File.WriteAllText(file, shipped.TrimEnd() + "\n19001\t-1\t0\t0\t0\t-1\t-1\t1\t\t-1\t1\t0\t0\t0\t1\t0\t150\t0\t6001\t0\t\r\n");
+            NewSave();
+            GuideDataManager.GenerateData(out _, out var dictionary);
+            Assert.False(dictionary["19001"].haveAMask);
+            Assert.True(dictionary["19001"].isMaskOpaque);
+        }
+        finally
+        {
+            File.WriteAllText(file, shipped);
+            StandIn.Reset();
+        }
+    }
+
+    [Fact]
     public void ARowShortOfItsLastCellThrows()
     {
         NewSave();
-        // The loaders trim each line, so an empty last cell is lost with its tab.
+        // A row that lacks its last cell, tab and all, is short of a column.
         Assert.Throws<IndexOutOfRangeException>(() => new Profile("0\t1000\t100|101\t10001\t1001\t0\t4\t".Trim()));
         Assert.Throws<IndexOutOfRangeException>(() => new StageData("1001\t0\t1\t10001\t-1\t-1\t100\t".Trim()));
     }

@@ -18,8 +18,8 @@ namespace ZendaRa
 				TextAsset textAsset = Resources.Load<TextAsset>(PathUtil.GetTableDataPath() + "Localization");
 				foreach(string row in textAsset.text.Split('\n'))
 				{
-					string lineText = row.Trim();
-					if(lineText.Length > 0)
+					string lineText = row.Trim(' ', '\r');
+					if(lineText.Trim().Length > 0)
 					{
 						string[] values = lineText.Split('\t');
 						textDictionary.Add(values[0], values[1]);
