@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -103,10 +104,54 @@ public class DataTests
     }
 
     [Fact]
+    public void DottedDecimalsLoadTheSameUnderACommaDecimalCulture()
+    {
+        NewSave();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            GameData gd = Load();
+            Assert.Equal(1.5f, gd.attackDataDictionary["1001"].Cd);
+            Assert.Equal(1.5f, gd.monsterDataDictionary["100"].speedwarning);
+            Assert.Equal(0.5f, gd.nPCDataDictionary["10001"].dropChance);
+            Assert.Equal(0.1f, gd.damageBoxDataDictionary["100111"].duration);
+            Assert.Equal(new Vector2(0.5f, 0.5f), gd.projectileDataDictionary["10011"].projectileBoxSize);
+            Assert.Equal(0.5f, gd.globalDataDictionary["10"].value[4]);
+            Assert.Equal(1.5f, new AIData("1\t1\t0.5\t1\t0.5\t1.5\tAttack").dodgeDistancemax);
+            Assert.Equal(2.5f, new BuffData("1\t4\t0.5\t2.5\t0.5\t-1").duration);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void ARowEndingInEmptyCellsKeepsThem()
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "GameData", "TableData", "GuideData.txt");
+        string shipped = File.ReadAllText(file);
+        try
+        {
+            File.WriteAllText(file, shipped.TrimEnd() + "\n19001\t-1\t0\t0\t0\t-1\t-1\t1\t\t-1\t1\t0\t0\t0\t1\t0\t150\t0\t6001\t0\t\r\n");
+            NewSave();
+            GuideDataManager.GenerateData(out _, out var dictionary);
+            Assert.False(dictionary["19001"].haveAMask);
+            Assert.True(dictionary["19001"].isMaskOpaque);
+        }
+        finally
+        {
+            File.WriteAllText(file, shipped);
+            StandIn.Reset();
+        }
+    }
+
+    [Fact]
     public void ARowShortOfItsLastCellThrows()
     {
         NewSave();
-        // The loaders trim each line, so an empty last cell is lost with its tab.
+        // A row that lacks its last cell, tab and all, is short of a column.
         Assert.Throws<IndexOutOfRangeException>(() => new Profile("0\t1000\t100|101\t10001\t1001\t0\t4\t".Trim()));
         Assert.Throws<IndexOutOfRangeException>(() => new StageData("1001\t0\t1\t10001\t-1\t-1\t100\t".Trim()));
     }
