@@ -119,7 +119,7 @@ public class FightSceneManager : MonoBehaviour {
                 Init ();
                 break;
             case LoadEvenetType.NETWORK_TIMEOUT:
-                // On timeout nothing is pushed and Init never runs, so the fight does not start.
+                ZendaRaFramework.Create ("Prefab/Framework").loadEvent = LoadEventSuccess;
                 break;
             default:
                 break;

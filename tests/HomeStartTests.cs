@@ -50,4 +50,15 @@ public class HomeStartTests
         // One model per team member stands on the home screen.
         Assert.Equal(GameData.Instance.profileList[0].BattleMonster.Length, GameObject.Find("MonstersModels").transform.childCount);
     }
+
+    [Fact]
+    public void TheNotificationSwitchStartsOnAndKeepsItsSettingOverARestart()
+    {
+        StartHomeScene(1f);
+        Assert.True(ZendaRaFramework.Instance.NotificationSwitch);
+
+        ZendaRaFramework.Instance.NotificationSwitch = false;
+        Restart();
+        Assert.False(ZendaRaFramework.Instance.NotificationSwitch);
+    }
 }

@@ -66,4 +66,34 @@ public class ServerTimeTests
         Assert.Equal(LoadEvenetType.SERVER_ERROR, StartWithServerTime("http://127.0.0.1:" + port + "/", 21f));
         Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
     }
+
+    [Fact]
+    public void AfterATimeoutTheBootAsksAgainAndOpensTheMenuOnceTheServerAnswers()
+    {
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        // As in a release build, the framework prefab has useServerTime ticked, so the framework built again asks too.
+        ZendaRaFramework prefab = Resources.Load<ZendaRaFramework>("Prefab/Framework");
+        prefab.useServerTime = true;
+        try
+        {
+            using (HttpListener server = TimeServer.Start(0))
+            {
+                string silentUrl = "http://localhost:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
+                Assert.Equal(LoadEvenetType.NETWORK_TIMEOUT, StartWithServerTime(silentUrl, 3f, 10f));
+                Resources.Load<ZendaRaData>("GameData/ZendaRaData").networkConfig.timeStampUrl = server.Prefixes.Single() + "timestamp";
+                float end = Time.realtimeSinceStartup + 5f;
+                while (Singleton<ContextManager>.Instance.PeekOrNull() == null && Time.realtimeSinceStartup < end)
+                {
+                    StandIn.Step();
+                }
+            }
+        }
+        finally
+        {
+            prefab.useServerTime = false;
+            silent.Stop();
+        }
+        Assert.IsType<HomeSceneMainMenuContext>(Singleton<ContextManager>.Instance.PeekOrNull());
+    }
 }

@@ -14,7 +14,7 @@ namespace ZendaRa
         private void Awake()
         {
             // The callback is set before Instance; Init runs only on SUCCESS, and a network
-            // timeout leaves the scene without a menu.
+            // timeout builds the framework again.
             ZendaRaFramework.Create("Prefab/Framework").loadEvent = LoadEventSuccess;
             Instance = this;
         }
@@ -27,7 +27,7 @@ namespace ZendaRa
             }
             else if (obj == LoadEvenetType.NETWORK_TIMEOUT)
             {
-
+                ZendaRaFramework.Create("Prefab/Framework").loadEvent = LoadEventSuccess;
             }
         }
 

@@ -187,7 +187,7 @@ namespace ZendaRa
 				float networkTimer = 0;
 				bool timeOut = false;
 				wwwTime = Singleton<WebServerConnecter>.Instance.GetTimeStamp();
-				StartCoroutine(GetLoadProgress());
+				Coroutine loadProgress = StartCoroutine(GetLoadProgress());
 				while(!wwwTime.isDone)
 				{
 					if(networkTimer > NETWORK_TIMEOUT)
@@ -202,15 +202,16 @@ namespace ZendaRa
 
 				if(timeOut)
 				{
+					StopCoroutine(loadProgress);
 					wwwTime.Dispose();
-					loadEvent(LoadEvenetType.NETWORK_TIMEOUT);
+					loadEvent?.Invoke(LoadEvenetType.NETWORK_TIMEOUT);
 					yield break;
 				}
 
 				if(!string.IsNullOrEmpty(wwwTime.error) || string.IsNullOrEmpty(wwwTime.text))
 				{
 					wwwTime.Dispose();
-					loadEvent(LoadEvenetType.SERVER_ERROR);
+					loadEvent?.Invoke(LoadEvenetType.SERVER_ERROR);
 					yield break;
 				}
 
@@ -237,6 +238,7 @@ namespace ZendaRa
 			gameObject.AddComponent<IapResultManager>();
 
 			InitGlobalValue();
+			InitNotificationStatus();
 
 			yield return new WaitForEndOfFrame();
 			
