@@ -91,4 +91,22 @@ public class FightBootTests
         Assert.Equal(GameData.Instance.profileList[0].BattleMonster.Length, MonsterLoader.Instance.PlayerTeamList.Count);
         Assert.NotEmpty(MonsterLoader.Instance.OpponentTeamList);
     }
+
+    [Fact]
+    public void ARowMovingUpComesBackInBelowAndAnEmptyRowStopsNoOtherRow()
+    {
+        HomeStartTests.StartHomeScene(2f);
+        FightTests.StartFirstStage();
+        // Two more rows in the fight's background: one whose only prefab slot is empty, then three clouds at -10, 0
+        // and 10 rising 10 a second. The top one passes the top at once and comes back in below the lowest.
+        Transform column = new GameObject("Column").transform;
+        var rising = new MovingObject { prefabArray = new[] { Resources.Load<GameObject>("Prefab/BackGround/Cloud") }, distance = 10f, moveVelocityFractor = 10f, moveDirection = Direction.Up, count = 3, parent = column };
+        foreach (MovingObject row in new[] { new MovingObject { prefabArray = new GameObject[] { null }, count = 3, parent = column }, rising })
+        {
+            row.Init();
+            BackGroundManager.Instance.movingObjectList.Add(row);
+        }
+        StandIn.Step();
+        Assert.InRange(rising.TransformList[2].localPosition.y, -20f, -19.5f);
+    }
 }

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace ZendaRa
 {
     /// <summary>
-    /// Pool of count instances spaced distance apart along one axis; Init must run before Update,
-    /// and count must not exceed the objects actually created.
+    /// Pool of count instances spaced distance apart along one axis; Init must run before Update.
     /// </summary>
     [System.Serializable]
     public class MovingObject
@@ -50,7 +49,7 @@ namespace ZendaRa
                 // Random.Range with int bounds excludes the upper bound, so every prefab index is
                 // reachable.
                 GameObject prefab = prefabArray[Random.Range(0,prefabArray.Length)];
-                // A null prefab skips the slot, so transformList can end up shorter than count.
+                // A null prefab leaves the slot empty; count becomes the objects actually created.
                 if(prefab == null)
                 {
                     continue;
@@ -98,6 +97,7 @@ namespace ZendaRa
 
                 transformList.Add(gameObject.transform);
             }
+            count = transformList.Count;
 
             switch (moveDirection)
             {
@@ -153,7 +153,7 @@ namespace ZendaRa
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
-                    case Direction.Up:
+                    case Direction.Down:
                         if (transformList[i].localPosition.y < minShift)
                         {
                             index = i == 0 ? (count - 1) : (i - 1);
@@ -161,7 +161,7 @@ namespace ZendaRa
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
-                    case Direction.Down:
+                    case Direction.Up:
                         if (transformList[i].localPosition.y > maxShift)
                         {
                             index = i == count - 1 ? 0 : (i + 1);
