@@ -609,8 +609,7 @@ public static class ExtensionMethods
     {
         bool isFind = false;
 
-        // Arrays of length 0 or 1 always return empty, even when item is not present.
-        if (array.Length <= 1) { return new T[0]; }
+        if (array.Length == 0) { return new T[0]; }
 
       
         T[] tempArray = new T[array.Length - 1];

@@ -34,9 +34,8 @@ public class ExtensionUtil : MonoBehaviour {
         while (isMoving)
         {
             Vector3 vec = target.position - transform.position;
-            // Stops when the next step would overshoot the target in x; motion purely along y or z
-            // makes this product 0, never below it.
-            if (vec.x * initStepLength / Mathf.Sqrt(vec.x * vec.x + vec.y * vec.y +vec.z*vec.z) * (target.position.x - (transform.position.x + vec.x * initStepLength / Mathf.Sqrt(vec.x * vec.x + vec.y * vec.y + vec.z * vec.z))) < 0)
+            // Stops when the next step would overshoot the target, or the object already sits on it.
+            if (Mathf.Sqrt(vec.x * vec.x + vec.y * vec.y + vec.z * vec.z) < initStepLength)
             {
                 transform.position = target.position;
                 isMoving = false;
