@@ -168,8 +168,11 @@ public class DetailPanel : MonoBehaviour
 
 		monsterData = GameData.Instance.monsterDataDictionary[id];
 
-		// A new model is spawned on each call; an earlier one is only destroyed when the panel is
-		// disabled.
+		// A new model is spawned on each call; the one of an earlier call goes first.
+		if (monsterModel != null)
+		{
+			Destroy(monsterModel);
+		}
 		monsterModel = Instantiate (ZendaRaData.Instance.monsterModelConfig.monsterModelCollectionList[0].modelList[int.Parse(id) - 100]);
 		monsterModel.transform.position = spineArea.position;
 		monsterModel.transform.localScale = new Vector3 (-1, 1, 1);
@@ -214,6 +217,8 @@ public class DetailPanel : MonoBehaviour
 
 		// Skill icons are indexed by ID minus 120, so only IDs of 120 and above map to a sprite.
 		transform.Find ("DownPanel/skillImg").GetComponent<Image> ().sprite = ZendaRaData.Instance.spriteCollectionConfig.uiSpriteCollectionList[3].spriteList [monsterID-120];
+		// Shown again after a low-quality monster made it transparent.
+		skillImg.GetComponent<Image>().color = Vector4.one;
 
 		// Skill data is keyed by ID plus "1", e.g. 125 reads "1251".
 		skillCD.text = GameData.Instance.attackDataDictionary [k + "1"].Cd.ToString();

@@ -20,6 +20,17 @@ public class MonsterScreensTests
         return Program.FindPath("UIRoot/" + path).GetComponent<Text>().text;
     }
 
+    /// <summary>
+    /// Starts the game with the lab's buy tutorial done, so its buttons are free, and opens the lab.
+    /// </summary>
+    static void OpenLab()
+    {
+        HomeStartTests.StartHomeScene(1f);
+        PlayerPrefs.SetInt("directover", 1);
+        PlayerPrefs.SetInt("CompoundOver", 1);
+        Click("HomeSceneMainMenuView/library");
+    }
+
     static BaseContext Top()
     {
         return Singleton<ContextManager>.Instance.PeekOrNull();
@@ -28,11 +39,7 @@ public class MonsterScreensTests
     [Fact]
     public void ACollectionSlotShowsThatMonstersDetailsAndCloses()
     {
-        HomeStartTests.StartHomeScene(1f);
-        // The lab's buy tutorial is done, so its collection button is free.
-        PlayerPrefs.SetInt("directover", 1);
-        PlayerPrefs.SetInt("CompoundOver", 1);
-        Click("HomeSceneMainMenuView/library");
+        OpenLab();
         Click("MonsterLabView/MonsterIllustration");
         int roots = StandIn.Roots.Length;
 
@@ -48,6 +55,35 @@ public class MonsterScreensTests
         Assert.IsType<MonsterViewContext>(Top());
         Assert.Null(GameObject.Find("UIRoot").transform.Find("MonsterInfoView"));
         Assert.Equal(roots, StandIn.Roots.Length);
+    }
+
+    [Fact]
+    public void ASecondSlotTappedUnderOpenDetailsReplacesTheModelAndShowsItsSkill()
+    {
+        OpenLab();
+        Click("MonsterLabView/MonsterIllustration");
+        int roots = StandIn.Roots.Length;
+
+        // Monster 100 has no skill, so its icon is cleared; monster 120 has one.
+        Click("MonsterView/qualityObj5/quality/Monster1");
+        Click("MonsterView/qualityObj1/quality/Monster1");
+        Assert.Equal(roots + 1, StandIn.Roots.Length);
+        Assert.Equal(Color.white, Program.FindPath("UIRoot/MonsterInfoView/DownPanel/skillImg").GetComponent<Image>().color);
+    }
+
+    [Fact]
+    public void TheLabKeepsItsPageAndTheSelectedModelWhenThePlayerComesBack()
+    {
+        OpenLab();
+        Click("MonsterLabView/OwnedMonsterPanel/MonsterPanel/0");
+        Click("MonsterLabView/MonsterIllustration");
+        Click("MonsterView/button_close");
+        Assert.True(MonsterLabView.Instance.monsterModel.activeSelf);
+
+        Click("MonsterLabView/OwnedMonsterPanel/Pages/NextPage");
+        Click("MonsterLabView/Quit_Button");
+        Click("HomeSceneMainMenuView/library");
+        Assert.Equal("2 / 5", TextAt("MonsterLabView/OwnedMonsterPanel/PageText"));
     }
 
     [Fact]
