@@ -263,6 +263,12 @@ public class SignView : BaseView
 
         //显示过去以及当前
         continueDays %= 7;
+        // A whole week claimed and the next period ready starts again at day one, the day the
+        // claim handlers grant for (6+1)%7.
+        if (continueDays == 6 && cto.IsReady)
+        {
+            continueDays = -1;
+        }
         for (int i = 0; i < btns_daies.Length; i++)
         {
             // Days up to the streak are past or current: masked, disabled and outlined orange.

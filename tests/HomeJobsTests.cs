@@ -125,6 +125,23 @@ public class HomeJobsTests
     }
 
     [Fact]
+    public void AfterAFullWeekTheNextDayClaimsDayOneAgain()
+    {
+        for (int day = 1; day <= 7; day++)
+        {
+            Click("HomeSceneMainMenuView/UpperButtons/signin");
+            Click("Signin/box/days/Day" + day);
+            Click("Signin/box/Button_close");
+            TimeManager.Instance.TimeStamp += 86400;
+        }
+        // The menu hides its button after day 7; the panel itself still opens.
+        Singleton<ContextManager>.Instance.Push(new SignContext());
+        int coins = Profile.Coins;
+        Click("Signin/box/days/Day1");
+        Assert.Equal(coins + GameData.Instance.signInDataList[0].goldCount, Profile.Coins);
+    }
+
+    [Fact]
     public void TheCoinShopGrantsNothingWhenTheStoreRefusesThePayment()
     {
         int coins = Profile.Coins;
