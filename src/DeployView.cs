@@ -256,15 +256,19 @@ public class DeployView : BaseView
         models = HomeSceneMainMenuView.Instance.monsterModel;
         var monsterModelChild = models.GetComponentsInChildren<Transform>();
         // Index 0 is the root itself, since GetComponentsInChildren includes the calling object;
-        // starting at 1 keeps the root and destroys only its descendants.
+        // starting at 1 keeps the root and destroys only its descendants (a model's own children
+        // go with it and are skipped).
         for (int i=1;i<monsterModelChild.Length;i++)
         {
-            DestroyImmediate(monsterModelChild[i].gameObject);
+            if (monsterModelChild[i] != null)
+            {
+                DestroyImmediate(monsterModelChild[i].gameObject);
+            }
         }
         models.SetActive(true);
 
-        // Adds a listener on each entry without removing earlier ones, so after several entries
-        // Quit runs once per added listener.
+        // The listener of an earlier entry is removed first, so Quit runs once per tap.
+        closeButton.onClick.RemoveListener(Quit);
         closeButton.onClick.AddListener(Quit);
 
         monsterInBattleQueue = new List<MonsterDeployItem> ();
@@ -581,7 +585,7 @@ public class DeployView : BaseView
         int delIndex = -1;
         for (int i = 0; i < monsterInBattleQueue.Count; i++)
         {
-            if (monsterInBattleQueue[i].Equals(monsterDeployItem))
+            if (monsterInBattleQueue[i] == monsterDeployItem)
             {
                 delIndex = i;
                 break;

@@ -368,11 +368,11 @@ public class HomeSceneMainMenuView : BaseView
         }
         // Element 0 of GetComponentsInChildren is the root, so the loop starts at 1 and removes
         // only the old models. DestroyImmediate makes sure they are gone before the new ones are
-        // made.
+        // made; a model's own children go with it and are skipped.
         Transform[] monsterModels = monsterModel.GetComponentsInChildren<Transform>();
         for (int i = 1; i < monsterModels.Length; i++)
         {
-            if (monsterModels[i].gameObject != monsterModel)
+            if (monsterModels[i] != null && monsterModels[i].gameObject != monsterModel)
             {
                 GameObject.DestroyImmediate(monsterModels[i].gameObject);
             }
