@@ -44,12 +44,12 @@ public class CoinDisplay : MonoBehaviour
     private void OnEnable()
     {
         Refresh(null,null);
-        // The listener is added on every enable and nothing removes it, so each disable and enable
-        // cycle registers one more.
+        // Added on every enable and removed on disable, so one listener is registered at a time.
         Singleton<XJEventManager>.Instance.AddListener("GoldRefresh", Refresh);
     }
 
     private void OnDisable()
     {
+        Singleton<XJEventManager>.Instance.RemoveListener("GoldRefresh", Refresh);
     }
 }

@@ -189,6 +189,7 @@ public class GuideView_ : MonoBehaviour
                     if(!hightLightButtonGameObj.GetComponentInChildren<Button>().gameObject.HasComponent<GraphicRaycaster>()){
                         Debugx.LogError("改游戏物体.");
                         Destroy(this.gameObject);
+                        return;
                     }
                     hightLightButtonGameObj.GetComponentInChildren<Button>().onClick.AddListener(ClickToEnd);
                 }
@@ -291,9 +292,16 @@ public class GuideView_ : MonoBehaviour
             {
                 Canvas testCanvas = null;
                 testCanvas = hightLightButtonGameObj.GetComponent<Canvas>();
+                originalButtonHaveCanvas = testCanvas != null;
                 if (testCanvas == null)
                 {
                     testCanvas = hightLightButtonGameObj.AddComponent<Canvas>();
+                }
+                else
+                {
+                    originalOverrideSort = testCanvas.overrideSorting;
+                    originalNameOfCanva = testCanvas.sortingLayerName;
+                    originalSortOfCanva = testCanvas.sortingOrder;
                 }
                 hightLightButtonGameObj.AddComponent<GraphicRaycaster>();
                 testCanvas.overrideSorting = true;
@@ -362,7 +370,16 @@ public class GuideView_ : MonoBehaviour
             }else
             {
                 Destroy(hightLightButtonGameObj.GetComponent<GraphicRaycaster>());
-                Destroy(hightLightButtonGameObj.GetComponent<Canvas>());
+                if (originalButtonHaveCanvas)
+                {
+                    hightLightButtonGameObj.GetComponent<Canvas>().sortingLayerName = originalNameOfCanva;
+                    hightLightButtonGameObj.GetComponent<Canvas>().sortingOrder = originalSortOfCanva;
+                    hightLightButtonGameObj.GetComponent<Canvas>().overrideSorting = originalOverrideSort;
+                }
+                else
+                {
+                    Destroy(hightLightButtonGameObj.GetComponent<Canvas>());
+                }
                 hightLightButtonGameObj.GetComponent<Image>().color = new Vector4(1, 1, 1, 1);
             }
         }
