@@ -105,12 +105,13 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
     /// <summary>
     /// Setting stupidWaitInvoked to true and cancelling the pending Invoke stops any leftover pause
-    /// timer from a previous life from running after reuse.
+    /// timer from a previous life from running after reuse; clearing justStopRun ends that pause.
     /// </summary>
     public override void Reset()
     {
         base.Reset();
         stupidWaitInvoked = true;
+        justStopRun = false;
         minDistanceCharacterIsInMyLeftOrRight = 0;
         if (myTargetList_attack1 != null)
         {

@@ -19,7 +19,7 @@ public class FightSkillEndlessTests
     /// <summary>
     /// Runs frames until the condition holds, for at most that long; returns the time it took.
     /// </summary>
-    static float RunUntil(Func<bool> condition, float seconds)
+    internal static float RunUntil(Func<bool> condition, float seconds)
     {
         float start = Time.realtimeSinceStartup;
         while (!condition() && Time.realtimeSinceStartup - start < seconds)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -91,7 +92,7 @@ public class FightTests
     }
 
     [Fact]
-    public void AHitTakesAttackLessDefenceAndACritMultipliesIt()
+    public void AHitTakesAttackLessDefenceACritMultipliesItAndADefenceAboveTheAttackTakesNothing()
     {
         MonsterLoader loader = StartFight("1001", "10001");
         Character player = loader.PlayerTeamList[0];
@@ -104,6 +105,80 @@ public class FightTests
         player.CharacterData.monsterData.Crit = 1;
         Hit(player, enemy);
         Assert.Equal(enemy.MaxBlood - damage - damage * GameData.Instance.globalDataDictionary["16"].value[0], enemy.Blood);
+
+        // A defence above the attack takes nothing; the hit heals no one.
+        float blood = enemy.Blood;
+        enemy.DefenceValue = player.AttackValue + 10;
+        Hit(player, enemy);
+        Assert.Equal(blood, enemy.Blood);
+    }
+
+    [Fact]
+    public void AUnitReusedWhilePausingBeforeItsTargetFightsOn()
+    {
+        MonsterLoader loader = StartFight("1001", "10001");
+        Monster player = (Monster)loader.PlayerTeamList[0];
+        // Closing in, it stops for a short pause and swings; then the pool's next spawn reuses it.
+        FightSkillEndlessTests.RunUntil(() => player.CurrentMovement is Attacks, 20f);
+        player.Init(TeamType.Player, player.CharacterData, CharacterState.GROUND);
+        Assert.False(player.CurrentMovement is Attacks);
+        FightSkillEndlessTests.RunUntil(() => player.CurrentMovement is Attacks, 3f);
+    }
+
+    [Fact]
+    public void ALeftFacingParabolaRisesAndEachTargetOfAPassingShotGetsItsOwnDelayedBoxes()
+    {
+        MonsterLoader loader = StartFight("1001", "10001");
+        StandIn.Run(0.5f);
+        Character player = loader.PlayerTeamList[0];
+        Character[] enemies = loader.OpponentTeamList.ToArray();
+        Projectile_Evo shot = null;
+        EventHandler<AttackEventArgs> launched = (sender, e) => shot = e.projectile;
+        ProjectileInfo info = new ProjectileInfo();
+
+        ProjectileData parabola = GameData.Instance.projectileDataDictionary["10011"];
+        parabola.pathType = PathType.Parabola_NoTarget;
+        info.direction = GameDataUtil.DegreeToDirection(45);
+        Projectile_Evo.CreateProjectile(parabola, enemies[0], info, launched);
+        Assert.True(shot.Rigidbody2D.velocity.x < 0 && shot.Rigidbody2D.velocity.y > 0);
+
+        // The first box waits 0.5 s and harms, the second harms nothing; the shot passes both
+        // enemies within that wait.
+        GameData.Instance.damageBoxDataDictionary["100111"].delayTime = 0.5f;
+        GameData.Instance.damageBoxDataDictionary["101111"].damageRate = 0;
+        ProjectileData pass = GameData.Instance.projectileDataDictionary["10111"];
+        pass.pathType = PathType.StraightLine_NoTarget;
+        pass.passThroughType = PassThroughType.DamagePass;
+        pass.passnumber = 2;
+        pass.distance = 20;
+        pass.damageBoxs = "100111|101111";
+        foreach (Character unit in loader.PlayerTeamList.Concat(enemies))
+        {
+            unit.TimeScale = 0;
+        }
+        Vector3 start = player.transform.position;
+        enemies[0].transform.position = start + new Vector3(2, 0, 0);
+        enemies[1].transform.position = start + new Vector3(4, 0, 0);
+        info.basePosition = start + new Vector3(1, 0.5f, 0);
+        info.direction = Vector2.right;
+        Projectile_Evo.CreateProjectile(pass, player, info, null);
+        StandIn.Run(1.5f);
+        Assert.All(enemies, enemy => Assert.True(enemy.Blood < enemy.MaxBlood));
+    }
+
+    [Fact]
+    public void AUnitsCollidersMayShareATagAndItsInputHandlersSeeTheNewButtonState()
+    {
+        Character unit = StartFight("1001", "10001").PlayerTeamList[0];
+        Collider2D body = unit.ColliderController.ColliderBoxDictionary["Untagged"];
+        new GameObject("Shield", typeof(BoxCollider2D)).transform.SetParent(unit.transform);
+        unit.ColliderController.Init(unit);
+        Assert.Same(body, unit.ColliderController.ColliderBoxDictionary["Untagged"]);
+
+        ButtonState seen = ButtonState.NONE;
+        unit.Input.OnJumpButton += (sender, e) => seen = unit.Input.JumpButton;
+        unit.Input.JumpButton = ButtonState.DOWN;
+        Assert.Equal(ButtonState.DOWN, seen);
     }
 
     [Fact]

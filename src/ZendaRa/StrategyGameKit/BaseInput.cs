@@ -172,10 +172,10 @@ namespace ZendaRa.StrategyGameKit
                     jumpButtonDown = true;
                 }
 
+                jumpButton = value;
+
                 if (OnJumpButton != null)
                     OnJumpButton(this, null);
-
-                jumpButton = value;
             }
         }
 
@@ -192,10 +192,10 @@ namespace ZendaRa.StrategyGameKit
                     rollButtonDown = true;
                 }
 
+                rollButton = value;
+
                 if (OnRollButton != null)
                     OnRollButton(this, null);
-
-                rollButton = value;
             }
         }
 
@@ -216,10 +216,10 @@ namespace ZendaRa.StrategyGameKit
                     actionButtonDown = true;
                 }
 
+                actionButton = value;
+
                 if (OnActionButton != null)
                     OnActionButton(this, null);
-
-                actionButton = value;
             }
         }
 
@@ -239,10 +239,10 @@ namespace ZendaRa.StrategyGameKit
                     skillButton1Down = true;
                 }
 
+                skill1Button = value;
+
                 if (OnSkill1Button != null)
                     OnSkill1Button(this, null);
-
-                skill1Button = value;
             }
         }
 
@@ -262,10 +262,10 @@ namespace ZendaRa.StrategyGameKit
                     skillButton2Down = true;
                 }
 
+                skill2Button = value;
+
                 if (OnSkill2Button != null)
                     OnSkill2Button(this, null);
-
-                skill2Button = value;
             }
         }
 
@@ -285,10 +285,10 @@ namespace ZendaRa.StrategyGameKit
                     skillButton3Down = true;
                 }
 
+                skill3Button = value;
+
                 if (OnSkill3Button != null)
                     OnSkill3Button(this, null);
-
-                skill3Button = value;
             }
         }
 
@@ -308,10 +308,10 @@ namespace ZendaRa.StrategyGameKit
                     switchGunButtonDown = true;
                 }
 
+                switchGunButton = value;
+
                 if (OnSwitchGunButton != null)
                     OnSwitchGunButton(this, null);
-
-                switchGunButton = value;
             }
         }
 
@@ -328,10 +328,10 @@ namespace ZendaRa.StrategyGameKit
                     addAmmoButtonDown = true;
                 }
 
+                addAmmoButton = value;
+
                 if (OnAddAmmoButton != null)
                     OnAddAmmoButton(this, null);
-
-                addAmmoButton = value;
             }
         }
 

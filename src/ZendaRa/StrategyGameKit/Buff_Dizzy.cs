@@ -34,9 +34,9 @@ namespace ZendaRa.StrategyGameKit
 			// recovery instead.
 			if (!character_goal.ContainsBuff(BuffType.Buff_Freeze))
             {
+                character_goal.NextMovement = character_goal.IdleMovement;
                 if (character_goal.Attacks != null)
                 {
-                    character_goal.NextMovement = character_goal.IdleMovement;
                     // Advances cooldown by one frame and ends the attack without resetting
                     // cooldown, so a cooldown already running carries on after the stun.
                     character_goal.Attacks.AddCD(Time.deltaTime);

@@ -101,7 +101,7 @@ namespace ZendaRa.StrategyGameKit
                         character.FacingDirection);
                 }
             }
-            float changeValue = damageCauser.AttackValue + ((Monster)damageCauser).AddedAttack - (character.DefenceValue + ((Monster)character).AddedDefence);
+            float changeValue = System.Math.Max(0f, damageCauser.AttackValue + ((Monster)damageCauser).AddedAttack - (character.DefenceValue + ((Monster)character).AddedDefence));
             if (damageCauser.CharacterData.monsterData.Crit == 0)
             {
                 changeValue = Mathf.Round(changeValue) * damageBoxData.damageRate;

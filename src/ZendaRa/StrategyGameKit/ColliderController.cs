@@ -60,9 +60,8 @@ namespace ZendaRa.StrategyGameKit
             {
                 throw new UnityEngine.UnassignedReferenceException("ColliderController没有找到刚体");
             }
-            // Tags must be unique among the colliders, or ToDictionary throws on the duplicate
-            // key.
-            colliderBoxDictionary = colliderBoxArray.ToList().ToDictionary(dd => dd.tag, dd => dd);
+            // Colliders that share a tag (e.g. "Untagged") are indexed by the first of them.
+            colliderBoxDictionary = colliderBoxArray.GroupBy(dd => dd.tag).ToDictionary(dd => dd.Key, dd => dd.First());
         }
 
         public bool IsTrigger
@@ -155,11 +154,12 @@ namespace ZendaRa.StrategyGameKit
         #region 跟踪Bone
 
         /// <summary>
-        /// Follows a bone of the first skeleton animation each frame. Calling this again without
-        /// FollowBone_End leaves the earlier coroutine running.
+        /// Follows a bone of the first skeleton animation each frame. Calling this again ends the
+        /// earlier following first.
         /// </summary>
         public void FollowBone_Start(string boneName)
         {
+            FollowBone_End();
             followBone = character.AnimationBridge.SkeletonAnimation[0].skeleton.FindBone(boneName);
             if (followBone == null)
             {
@@ -192,7 +192,14 @@ namespace ZendaRa.StrategyGameKit
         IEnumerator RecoverTrigger(float time, bool isTrigger, string except)
         {
             yield return Yielders.GetWaitForSeconds(time);
-            this.TriggerAllCollider(isTrigger, except);
+            if (except.Equals(string.Empty))
+            {
+                this.TriggerAllCollider(isTrigger);
+            }
+            else
+            {
+                this.TriggerAllCollider(isTrigger, except);
+            }
         }
         #endregion
     }

@@ -438,7 +438,7 @@ namespace ZendaRa.StrategyGameKit
 					speed = new Vector2(projectileData.speed * Mathf.Cos(radian), projectileData.speed * Mathf.Sin(radian));
 					if (character.FacingDirection == -1)
 					{
-						speed = -speed;
+						speed.x = -speed.x;
 					}
 					rigidbody2D.velocity = speed;
 					break;
@@ -875,6 +875,7 @@ namespace ZendaRa.StrategyGameKit
 			// Stops pending damage-box coroutines too, so delayed boxes never appear after
 			// removal.
 			StopAllCoroutines();
+			character.ChangeTimeScale -= OnTimeScaleChange;
 		}
 
 		private void ClearHashSet()
@@ -965,8 +966,9 @@ namespace ZendaRa.StrategyGameKit
 
 				damageBoxId = damageBoxArray[i];
 				damageBoxDataArray = GameData.Instance.damageBoxDataDictionary;
-				// Throws if an id is not in the dictionary, which ends the coroutine.
-				damageBoxData = damageBoxDataArray[damageBoxId];
+				// Throws if an id is not in the dictionary, which ends the coroutine. A local, since
+				// the coroutines of several hits may wait at once.
+				DamageBoxData damageBoxData = damageBoxDataArray[damageBoxId];
 
 				if (damageBoxData.delayTime > 0)
 				{
