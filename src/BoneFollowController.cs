@@ -36,12 +36,19 @@ public class BoneFollowController : MonoBehaviour
         }
         else
         {
-            // Subscribed without a matching unsubscribe, so the character keeps a reference to
-            // this handler.
+            // Unsubscribed in OnDestroy.
             character.ChangeMovement += OnMovementChanged;
         }
 
         openListener = false;
+    }
+
+    void OnDestroy()
+    {
+        if (character != null)
+        {
+            character.ChangeMovement -= OnMovementChanged;
+        }
     }
 
     /// <summary> 

@@ -244,8 +244,8 @@ public class Monster : Character
             CharacterCanvas.transform.localScale = new Vector3(Mathf.Abs(CharacterCanvas.transform.localScale.x), CharacterCanvas.transform.localScale.y, CharacterCanvas.transform.localScale.z);
         }
 
-        // Player stats are read through the CharacterData overload. Enemies use the NPCData
-        // overload, which also takes the AI id from the data.
+        // Player stats are read through the CharacterData overload, enemies' through the NPCData
+        // overload; both take the AI id from the data.
         if (teamType == TeamType.Player)
         {
             CalculateProperties(characterData);
@@ -343,7 +343,7 @@ public class Monster : Character
         AttackValue = characterData.npcData.attack;
         DefenceValue = characterData.npcData.defence;
         MaxBlood = characterData.npcData.hp;
-        AIID = "characterData.AIBehaviorId;";
+        AIID = characterData.npcData.aiId + string.Empty;
     }
 
     private void CalculateProperties(NPCData npcData)

@@ -16,7 +16,7 @@ public class TimeMachine : MonoBehaviour {
         }
         if (Input.GetKeyDown(KeyCode.DownArrow))
         {
-            Time.timeScale -= 0.2f;
+            Time.timeScale = System.Math.Max(0f, Time.timeScale - 0.2f);
         }
 		if(Input.GetKeyDown(KeyCode.Space))
 		{

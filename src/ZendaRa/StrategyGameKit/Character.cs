@@ -725,9 +725,8 @@ namespace ZendaRa.StrategyGameKit
         private void DoPush() {
             float distance = pushSpeed * TimeManager.FrameTime;
 
-            // Rightward steps are capped at the remaining distance. Leftward steps are negative,
-            // so Min returns them as they are.
-            Translate(Mathf.Min(pushDistance, distance), 0);
+            // Steps either way are capped at the remaining distance.
+            Translate(Mathf.Sign(distance) * Mathf.Min(pushDistance, Mathf.Abs(distance)), 0);
 
             // At 4 per second and 0.02 s frames, 2 units take 25 frames; DoUpdate stops pushing
             // once this reaches zero or below.

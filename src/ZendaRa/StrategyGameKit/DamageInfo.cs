@@ -75,6 +75,7 @@ namespace ZendaRa.StrategyGameKit
             damageBox = null;
             HurtPart = string.Empty;
             BoneName = null;
+            Collider2D = null;
             ProjectileData = null;
             damageCauserVelocity = Vector2.zero;
         }
