@@ -97,7 +97,6 @@ namespace ZendaRa.StrategyGameKit
 		private string[] damageBoxArray;
 		private string damageBoxId;
 		private Dictionary<string, DamageBoxData> damageBoxDataArray;
-		private DamageBoxData damageBoxData;
 		private int damageBoxArrayLength;
 
 		class SpriteRendererConfig
