@@ -112,13 +112,13 @@ public class FightSceneManager : MonoBehaviour {
         }
     }
 
-    void LoadEventSuccess (LoadEvenetType obj) {
+    void LoadEventSuccess (LoadEventType obj) {
         switch (obj) {
-            case LoadEvenetType.SUCCESS:
+            case LoadEventType.SUCCESS:
                 Singleton<ContextManager>.Instance.Push (new FightViewContext ());
                 Init ();
                 break;
-            case LoadEvenetType.NETWORK_TIMEOUT:
+            case LoadEventType.NETWORK_TIMEOUT:
                 ZendaRaFramework.Create ("Prefab/Framework").loadEvent = LoadEventSuccess;
                 break;
             default:

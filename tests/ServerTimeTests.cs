@@ -17,15 +17,15 @@ public class ServerTimeTests
     /// settings asset's timeStampUrl at url; runs until the framework's load event, for at most that many seconds,
     /// and returns that event.
     /// </summary>
-    static LoadEvenetType? StartWithServerTime(string url, float seconds, float timeScale = 1f)
+    static LoadEventType? StartWithServerTime(string url, float seconds, float timeScale = 1f)
     {
         HomeStartTests.StartHomeScene(0f);
         Time.timeScale = timeScale;
         ZendaRaFramework framework = ZendaRaFramework.Instance;
         framework.useServerTime = true;
         Resources.Load<ZendaRaData>("GameData/ZendaRaData").networkConfig.timeStampUrl = url;
-        LoadEvenetType? given = null;
-        Action<LoadEvenetType> home = framework.loadEvent;
+        LoadEventType? given = null;
+        Action<LoadEventType> home = framework.loadEvent;
         framework.loadEvent = e => { given = e; home(e); };
         // The stand-in's WWW keeps game time from running ahead of real time while the answer is out, so a slow
         // machine only makes this loop take longer; it ends at the framework's load event.
@@ -43,7 +43,7 @@ public class ServerTimeTests
     {
         using (HttpListener server = TimeServer.Start(0))
         {
-            Assert.Equal(LoadEvenetType.SUCCESS, StartWithServerTime(server.Prefixes.Single() + "timestamp", 21f));
+            Assert.Equal(LoadEventType.SUCCESS, StartWithServerTime(server.Prefixes.Single() + "timestamp", 21f));
         }
         Assert.True(ZendaRaFramework.Instance.WWWTimeIsDown());
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -59,11 +59,11 @@ public class ServerTimeTests
         int port = ((IPEndPoint)silent.LocalEndpoint).Port;
         // The connection is taken but never answered. Game time runs ten times as fast (as TimeMachine's cheat
         // does), so the 20 s the boot waits pass in 2 s.
-        Assert.Equal(LoadEvenetType.NETWORK_TIMEOUT, StartWithServerTime("http://127.0.0.1:" + port + "/", 3f, 10f));
+        Assert.Equal(LoadEventType.NETWORK_TIMEOUT, StartWithServerTime("http://127.0.0.1:" + port + "/", 3f, 10f));
         silent.Stop();
         Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
 
-        Assert.Equal(LoadEvenetType.SERVER_ERROR, StartWithServerTime("http://127.0.0.1:" + port + "/", 21f));
+        Assert.Equal(LoadEventType.SERVER_ERROR, StartWithServerTime("http://127.0.0.1:" + port + "/", 21f));
         Assert.Equal(0, GameObject.Find("UIRoot").transform.childCount);
     }
 
@@ -80,7 +80,7 @@ public class ServerTimeTests
             using (HttpListener server = TimeServer.Start(0))
             {
                 string silentUrl = "http://localhost:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
-                Assert.Equal(LoadEvenetType.NETWORK_TIMEOUT, StartWithServerTime(silentUrl, 3f, 10f));
+                Assert.Equal(LoadEventType.NETWORK_TIMEOUT, StartWithServerTime(silentUrl, 3f, 10f));
                 Resources.Load<ZendaRaData>("GameData/ZendaRaData").networkConfig.timeStampUrl = server.Prefixes.Single() + "timestamp";
                 float end = Time.realtimeSinceStartup + 5f;
                 while (Singleton<ContextManager>.Instance.PeekOrNull() == null && Time.realtimeSinceStartup < end)

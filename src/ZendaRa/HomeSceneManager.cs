@@ -19,13 +19,13 @@ namespace ZendaRa
             Instance = this;
         }
 
-        private void LoadEventSuccess(LoadEvenetType obj)
+        private void LoadEventSuccess(LoadEventType obj)
         {
-            if (obj == LoadEvenetType.SUCCESS)
+            if (obj == LoadEventType.SUCCESS)
             {
                 Init();
             }
-            else if (obj == LoadEvenetType.NETWORK_TIMEOUT)
+            else if (obj == LoadEventType.NETWORK_TIMEOUT)
             {
                 ZendaRaFramework.Create("Prefab/Framework").loadEvent = LoadEventSuccess;
             }

@@ -26,7 +26,7 @@ namespace ZendaRa
 		/// <summary>
 		/// 加载事件。
 		/// </summary>
-		public System.Action<LoadEvenetType> loadEvent;
+		public System.Action<LoadEventType> loadEvent;
 		
 		
 		public static ZendaRaFramework Instance
@@ -204,14 +204,14 @@ namespace ZendaRa
 				{
 					StopCoroutine(loadProgress);
 					wwwTime.Dispose();
-					loadEvent?.Invoke(LoadEvenetType.NETWORK_TIMEOUT);
+					loadEvent?.Invoke(LoadEventType.NETWORK_TIMEOUT);
 					yield break;
 				}
 
 				if(!string.IsNullOrEmpty(wwwTime.error) || string.IsNullOrEmpty(wwwTime.text))
 				{
 					wwwTime.Dispose();
-					loadEvent?.Invoke(LoadEvenetType.SERVER_ERROR);
+					loadEvent?.Invoke(LoadEventType.SERVER_ERROR);
 					yield break;
 				}
 
@@ -244,7 +244,7 @@ namespace ZendaRa
 			
 			if(loadEvent != null)
 			{
-				loadEvent(LoadEvenetType.SUCCESS);
+				loadEvent(LoadEventType.SUCCESS);
 				Debugx.Log("SUCCESS");
 			}
 		}

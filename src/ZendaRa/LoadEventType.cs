@@ -1,9 +1,9 @@
 namespace ZendaRa
 {
 	/// <summary>
-	/// SUCCESS is 0, so an unset LoadEvenetType reads as a success.
+	/// SUCCESS is 0, so an unset LoadEventType reads as a success.
 	/// </summary>
-	public enum LoadEvenetType
+	public enum LoadEventType
 	{
 		SUCCESS,
 		NETWORK_TIMEOUT,
