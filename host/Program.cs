@@ -132,7 +132,7 @@ public static class Program
         clouds.localPosition = new Vector3(0f, 3f, 0f);
         backGround.movingObjectList = new List<MovingObject>
         {
-            new MovingObject { prefabArray = new[] { Resources.Load<GameObject>("Prefab/BackGround/Cloud") }, distance = 10f, moveVelocityFractor = 0.5f, moveDirection = Direction.Left, count = 3, parent = clouds }
+            new MovingObject { prefabArray = new[] { Resources.Load<GameObject>("Prefab/BackGround/Cloud") }, distance = 10f, moveVelocityFactor = 0.5f, moveDirection = Direction.Left, count = 3, parent = clouds }
         };
 
         Transform ground = new GameObject("Ground").transform;

@@ -100,7 +100,7 @@ public class FightBootTests
         // Two more rows in the fight's background: one whose only prefab slot is empty, then three clouds at -10, 0
         // and 10 rising 10 a second. The top one passes the top at once and comes back in below the lowest.
         Transform column = new GameObject("Column").transform;
-        var rising = new MovingObject { prefabArray = new[] { Resources.Load<GameObject>("Prefab/BackGround/Cloud") }, distance = 10f, moveVelocityFractor = 10f, moveDirection = Direction.Up, count = 3, parent = column };
+        var rising = new MovingObject { prefabArray = new[] { Resources.Load<GameObject>("Prefab/BackGround/Cloud") }, distance = 10f, moveVelocityFactor = 10f, moveDirection = Direction.Up, count = 3, parent = column };
         foreach (MovingObject row in new[] { new MovingObject { prefabArray = new GameObject[] { null }, count = 3, parent = column }, rising })
         {
             row.Init();

@@ -17,7 +17,7 @@ namespace ZendaRa
         public bool flip;//是否左右镜像
 
         public float distance = 0;
-        public float moveVelocityFractor = 1;
+        public float moveVelocityFactor = 1;
 
         public Direction moveDirection;
         private Vector3 moveVector3;
@@ -120,9 +120,9 @@ namespace ZendaRa
         {
             for (int i = 0; i < count; i++)
             {
-                // Translate is in local space of each object, so speed is moveVelocityFractor
+                // Translate is in local space of each object, so speed is moveVelocityFactor
                 // units per second.
-                transformList[i].Translate(moveVector3 * Time.deltaTime * moveVelocityFractor);
+                transformList[i].Translate(moveVector3 * Time.deltaTime * moveVelocityFactor);
             }
 
             for (int i = 0; i < count; i++)
