@@ -45,7 +45,7 @@ public class ServerTimeTests
         {
             Assert.Equal(LoadEventType.SUCCESS, StartWithServerTime(server.Prefixes.Single() + "timestamp", 21f));
         }
-        Assert.True(ZendaRaFramework.Instance.WWWTimeIsDown());
+        Assert.True(ZendaRaFramework.Instance.WWWTimeIsDone());
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         Assert.InRange(TimeManager.Instance.TimeStamp, now - 10, now + 10);
         Assert.IsType<HomeSceneMainMenuContext>(Singleton<ContextManager>.Instance.PeekOrNull());

@@ -54,8 +54,8 @@ namespace ZendaRa
 				instance = null;
 			}
 
-			GameObject zendaRaPrafeb = Resources.Load<GameObject>(path);
-			GameObject zendaRaGO = GameObject.Instantiate(zendaRaPrafeb) as GameObject;
+			GameObject zendaRaPrefab = Resources.Load<GameObject>(path);
+			GameObject zendaRaGO = GameObject.Instantiate(zendaRaPrefab) as GameObject;
 			DontDestroyOnLoad(zendaRaGO);
 			return zendaRaGO.GetComponent<ZendaRaFramework>();
 		}
@@ -155,7 +155,7 @@ namespace ZendaRa
 			}
 		}
 
-		public bool WWWTimeIsDown()
+		public bool WWWTimeIsDone()
 		{
 			if(wwwTime != null)
 			{
