@@ -55,7 +55,7 @@ namespace ZendaRa
                     continue;
                 }
 
-                GameObject gameObject = GameObject.Instantiate(prefab) as GameObject;
+                GameObject gameObject = GameObject.Instantiate(prefab);
                 if (flip)
                 {
                     // Mirrors only the first child, so flipped prefabs need at least one child.

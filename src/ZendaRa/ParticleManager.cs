@@ -19,7 +19,7 @@ namespace ZendaRa
         /// </summary>
         public void PlayEffectWithRotation(string effectName, Vector3 position, Quaternion rotation, Transform parent, int facingDirection)
         {
-            GameObject effect = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Particle/Prefab/" + effectName), position, rotation);
+            GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>("Particle/Prefab/" + effectName), position, rotation);
             effect.transform.SetParent(parent, true);
             Vector3 scale = effect.transform.localScale;
             effect.transform.localScale = new Vector3(Mathf.Abs(scale.x) * facingDirection, scale.y, scale.z);

@@ -22,7 +22,7 @@ namespace ZendaRa
                 // Loads the same path each iteration; a missing resource leaves prefab null before
                 // Instantiate.
                 GameObject prefab = Resources.Load(groundCellPath) as GameObject;
-                GameObject gameObject = GameObject.Instantiate(prefab) as GameObject;
+                GameObject gameObject = GameObject.Instantiate(prefab);
                 
                 gameObject.transform.SetParent(parent, false);
                 gameObject.transform.localPosition = new Vector3((i - count / 2) * cellWidth, 0, 0);

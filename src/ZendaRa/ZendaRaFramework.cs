@@ -55,7 +55,7 @@ namespace ZendaRa
 			}
 
 			GameObject zendaRaPrefab = Resources.Load<GameObject>(path);
-			GameObject zendaRaGO = GameObject.Instantiate(zendaRaPrefab) as GameObject;
+			GameObject zendaRaGO = GameObject.Instantiate(zendaRaPrefab);
 			DontDestroyOnLoad(zendaRaGO);
 			return zendaRaGO.GetComponent<ZendaRaFramework>();
 		}
