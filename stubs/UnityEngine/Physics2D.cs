@@ -234,7 +234,7 @@ namespace UnityEngine
 				{
 					Collider2D a = cols[i], b = cols[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					// As DESIGN.md asks, no Rigidbody2D is needed; colliders of one body never meet.
+					// Unlike Unity, no Rigidbody2D is needed; colliders of one body never meet.
 					if (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j])) continue;
 					if (!Overlap(shapes[i], shapes[j])) continue;
 					var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
