@@ -500,7 +500,7 @@ public class Monster : Character
 
         if (MonsterCraftGameData.Instance.currentGameMode == GameMode.Endless && TeamType == TeamType.Opponent)
         {
-            MonsterCraftGameData.Instance.EndlessTotalFuck++;
+            MonsterCraftGameData.Instance.EndlessTotalKill++;
         }
     }
 

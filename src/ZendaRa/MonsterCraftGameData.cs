@@ -12,7 +12,7 @@ namespace ZendaRa
 
 		[HideInInspector] public string currentStageId;
 		[HideInInspector] public GameMode currentGameMode;
-		[HideInInspector] public int EndlessTotalFuck;
+		[HideInInspector] public int EndlessTotalKill;
 
 		public Sprite[] BloodBarSprite;
 
