@@ -80,10 +80,8 @@ public class MonsterLabView : BaseView
             composeDescription.Find("Description").ChangeText(string.Empty);
             return;
         }
-        // The local names are crossed: rightquality is read from the left slot and leftquality
-        // from the right. Only their equality and their bound are used, so the swap has no effect.
-        int rightquality = GameData.Instance.monsterDataDictionary[leftCompose.ID.ToString()].quality;
-        int leftquality = GameData.Instance.monsterDataDictionary[rightCompose.ID.ToString()].quality;
+        int leftquality = GameData.Instance.monsterDataDictionary[leftCompose.ID.ToString()].quality;
+        int rightquality = GameData.Instance.monsterDataDictionary[rightCompose.ID.ToString()].quality;
 
         if (rightquality != leftquality)
         {
