@@ -6,7 +6,7 @@ public class RollHelper : MonoBehaviour
     public bool isWidth = true;
     public float rate;
     public int shift;
-    public float ssssssss;//one dec
+    public float oneDec;
 
     private float oneDecLineSpacing;
 
