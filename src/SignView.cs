@@ -23,7 +23,7 @@ public class SignView : BaseView
     /// <summary>
     /// Per-day mask; scale one shows it as claimed, scale zero hides it.
     /// </summary>
-    public Transform[] tras;
+    public Transform[] masks;
     /// <summary>
     /// Per-day overlay, shown with scale one and hidden with scale zero.
     /// </summary>
@@ -274,7 +274,7 @@ public class SignView : BaseView
             // Days up to the streak are past or current: masked, disabled and outlined orange.
             if (i <= continueDays)
             {
-                tras[i].localScale = Vector3.one;
+                masks[i].localScale = Vector3.one;
                 btns_daies[i].enabled = false;
                 yellows[i].localScale = Vector3.one;
                 btns_daies[i].transform.Find("Text_day").GetComponent<Outline>().effectColor = ExtensionMethods.newColor(197, 102, 12);
@@ -282,7 +282,7 @@ public class SignView : BaseView
             }
             else if (i == (continueDays + 1))
             {
-                tras[i].localScale = Vector3.zero;
+                masks[i].localScale = Vector3.zero;
                 btns_daies[i].enabled = true;
                 yellows[i].localScale = Vector3.zero;
                 btns_daies[i].transform.Find("Text_day").GetComponent<Outline>().effectColor = ExtensionMethods.newColor(30, 90, 184);
@@ -302,7 +302,7 @@ public class SignView : BaseView
             else
             {
                 btns_daies[i].enabled = false;
-                tras[i].localScale = Vector3.zero;
+                masks[i].localScale = Vector3.zero;
                 yellows[i].localScale = Vector3.one;
                 btns_daies[i].transform.Find("Text_day").GetComponent<Outline>().effectColor = ExtensionMethods.newColor(197, 102, 12);
                 btns_daies[i].transform.Find("Text_coin").GetComponent<Outline>().effectColor = ExtensionMethods.newColor(197, 102, 12);
@@ -366,13 +366,13 @@ public class SignView : BaseView
         day5 = btns_daies[4];
         day6 = btns_daies[5];
         day7 = btns_daies[6];
-        mask1 = tras[0];
-        mask2 = tras[1];
-        mask3 = tras[2];
-        mask4 = tras[3];
-        mask5 = tras[4];
-        mask6 = tras[5];
-        mask7 = tras[6];
+        mask1 = masks[0];
+        mask2 = masks[1];
+        mask3 = masks[2];
+        mask4 = masks[3];
+        mask5 = masks[4];
+        mask6 = masks[5];
+        mask7 = masks[6];
         yellow1 = yellows[0];
         yellow2 = yellows[1];
         yellow3 = yellows[2];
