@@ -152,7 +152,7 @@ public class HomeSceneMainMenuView : BaseView
         }
 
         // Listeners are added once here; calling this again would make each button fire twice.
-        OnButtonClick();  
+        Register();  
         DeployMonster();
     }
 
@@ -251,7 +251,7 @@ public class HomeSceneMainMenuView : BaseView
         }
     }
 
-    private void OnButtonClick()
+    private void Register()
     {
         setupButton.onClick.AddListener(Setup);
         dailySignButton.onClick.AddListener(DailySign);
