@@ -21,14 +21,14 @@ public class ScreenAdaptation : MonoBehaviour
         //提供的宽高比
         float standardScale = standardW / standardH;
         //设备的宽高比
-        float scale1 = width / height;
+        float deviceScale = width / height;
 
         // A device narrower than 1370:768 (about 1.78), such as 4:3, matches width so nothing is
         // cropped at the sides; wider or equal devices match height.
-        if (scale1 < standardScale)
+        if (deviceScale < standardScale)
         {
             //设备比标准更窄
-            scale = standardScale / scale1;
+            scale = standardScale / deviceScale;
         }
 
         //scale == 0 匹配高
