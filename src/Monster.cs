@@ -234,13 +234,13 @@ public class Monster : Character
         // the Player layer and an unmirrored canvas.
         if (teamType == TeamType.Opponent)
         {
-            ColliderController.SetAllLayerMask(LayerMask.NameToLayer("Enemy"));
+            ColliderController.SetAllLayer(LayerMask.NameToLayer("Enemy"));
             CharacterCanvas.transform.localScale = new Vector3(-Mathf.Abs(CharacterCanvas.transform.localScale.x), CharacterCanvas.transform.localScale.y, CharacterCanvas.transform.localScale.z);
             SwitchDirection(-1);
         }
         else
         {
-            ColliderController.SetAllLayerMask(LayerMask.NameToLayer("Player"));
+            ColliderController.SetAllLayer(LayerMask.NameToLayer("Player"));
             CharacterCanvas.transform.localScale = new Vector3(Mathf.Abs(CharacterCanvas.transform.localScale.x), CharacterCanvas.transform.localScale.y, CharacterCanvas.transform.localScale.z);
         }
 

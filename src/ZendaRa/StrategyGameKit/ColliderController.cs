@@ -97,12 +97,11 @@ namespace ZendaRa.StrategyGameKit
             }
         }
 
-        public void SetAllLayerMask(int layerMask)
+        public void SetAllLayer(int layer)
         {
             for (int i = 0; i < colliderBoxArray.Length; i++)
             {
-                // Despite the name, the argument is a single layer index, not a bitmask.
-                colliderBoxArray[i].gameObject.layer = layerMask;
+                colliderBoxArray[i].gameObject.layer = layer;
             }
         }
 
