@@ -12,9 +12,9 @@ namespace ZendaRa.StrategyGameKit
         public const float MaxXGap = 1f;
         public const float MaxScreenBoundGap = 0.2f;
 
-        public const float ForceFractor = 5f;
+        public const float ForceFactor = 5f;
 
-        protected int basicAtttackIndex;
+        protected int basicAttackIndex;
 
         public List<AttackData> attacks;
 

@@ -215,7 +215,7 @@ namespace ZendaRa.StrategyGameKit
             yield break;
         }
 
-        protected virtual IEnumerator LaunchDamageBox(string[] segmentArray, string attakDataId)
+        protected virtual IEnumerator LaunchDamageBox(string[] segmentArray, string attackDataId)
         {
             yield break;
         }

@@ -148,7 +148,7 @@ namespace ZendaRa.StrategyGameKit
 
 		public event EventHandler<AnimationEventArgs> ChangeAnimationState;
 		public event EventHandler<EventArgs> ChangeMovement;
-		public event EventHandler<EventArgs> SwitchFaceDireciton;
+		public event EventHandler<EventArgs> SwitchFaceDirection;
 		public event EventHandler<EventArgs> DamagedEvent;
 		public event EventHandler<EventArgs> DeadEvent;
         public event EventHandler<EventArgs> MoveDistanceEvent;
@@ -184,10 +184,10 @@ namespace ZendaRa.StrategyGameKit
 		
 		public virtual void OnSwitchDirection()
 		{
-            if (SwitchFaceDireciton != null)
+            if (SwitchFaceDirection != null)
 			{
 				// Passes null args; handlers must not read them.
-				SwitchFaceDireciton(this, null);
+				SwitchFaceDirection(this, null);
 			}
 		}
 		
