@@ -179,7 +179,7 @@ namespace ZendaRa.StrategyGameKit
 
             if (parentProjectile != null)
             {
-                parentProjectile.TargetDamagedHashSet.Add(target.InstanceId);
+                parentProjectile.TargetDamagedList.Add(target.InstanceId);
             }
             character.Attacks.ThisAttackDamagedCharacterList.Add(target);
 

@@ -24,7 +24,7 @@ namespace ZendaRa.StrategyGameKit
 		/// <summary>
 		/// 已经伤害过飞行器的列表
 		/// </summary>
-		public List<int> TargetDamagedHashSet;
+		public List<int> TargetDamagedList;
 		#region 大部分变量
 		[SerializeField]
 		protected Character target;
@@ -96,7 +96,7 @@ namespace ZendaRa.StrategyGameKit
 		ParticleSystemRendererConfig[] particleSystemRendererConfig;
 		private string[] damageBoxArray;
 		private string damageBoxId;
-		private Dictionary<string, DamageBoxData> damageBoxDataArray;
+		private Dictionary<string, DamageBoxData> damageBoxDataDictionary;
 		private int damageBoxArrayLength;
 
 		class SpriteRendererConfig
@@ -129,7 +129,7 @@ namespace ZendaRa.StrategyGameKit
 				rigidbody2D = gameObject.AddComponent<Rigidbody2D>();
 			}
 			targetHashSet = new HashSet<int>();
-			TargetDamagedHashSet = new List<int>();
+			TargetDamagedList = new List<int>();
 			attackEventArgs = new AttackEventArgs();
 			raycastHit2DArray = new RaycastHit2D[MAX_HIT];
 			sortHitArray = new List<RaycastHit2D>(7);
@@ -653,7 +653,7 @@ namespace ZendaRa.StrategyGameKit
 		{
 			// Stops reacting once the damaged list reaches passnumber. A passnumber of 0 blocks
 			// every hit.
-			if (TargetDamagedHashSet.Count >= projectileData.passnumber)
+			if (TargetDamagedList.Count >= projectileData.passnumber)
 				return;
 			if (collider.gameObject.layer == Layer.Ground)
             {
@@ -820,7 +820,7 @@ namespace ZendaRa.StrategyGameKit
 						ResourceManager.Instance.ReturnObjectToPool(gameObject, true);
 					}
 					targetHashSet.Clear();
-					TargetDamagedHashSet.Clear();
+					TargetDamagedList.Clear();
 					break;
 
 				case PassThroughType.DamagePass:
@@ -869,7 +869,7 @@ namespace ZendaRa.StrategyGameKit
 			}
 			// Cleared after pooling so a reused projectile can hit the same characters again.
 			targetHashSet.Clear();
-			TargetDamagedHashSet.Clear();
+			TargetDamagedList.Clear();
 
 			// Stops pending damage-box coroutines too, so delayed boxes never appear after
 			// removal.
@@ -879,7 +879,7 @@ namespace ZendaRa.StrategyGameKit
 
 		private void ClearHashSet()
 		{
-			TargetDamagedHashSet.Clear();
+			TargetDamagedList.Clear();
 		}
 
 		public static void CreateProjectile(ProjectileData projectileData, Character character,
@@ -964,10 +964,10 @@ namespace ZendaRa.StrategyGameKit
 				}
 
 				damageBoxId = damageBoxArray[i];
-				damageBoxDataArray = GameData.Instance.damageBoxDataDictionary;
+				damageBoxDataDictionary = GameData.Instance.damageBoxDataDictionary;
 				// Throws if an id is not in the dictionary, which ends the coroutine. A local, since
 				// the coroutines of several hits may wait at once.
-				DamageBoxData damageBoxData = damageBoxDataArray[damageBoxId];
+				DamageBoxData damageBoxData = damageBoxDataDictionary[damageBoxId];
 
 				if (damageBoxData.delayTime > 0)
 				{
