@@ -85,7 +85,7 @@ namespace ZendaRa.StrategyGameKit
 
 		#region 缓存的成员
 		Character colliderCharacter;
-		Vector2 vec2;
+		Vector2 aimVector;
 		Vector2 direction;
 		int hitCount;
 		List<RaycastHit2D> sortHitArray;
@@ -302,7 +302,7 @@ namespace ZendaRa.StrategyGameKit
 				case PathType.StraightLine_AimTarget:
 					// Flight time is distance over speed; a speed of 0 gives infinity.
 					duration = projectileData.distance / projectileData.speed;
-					vec2 = Vector2.zero;
+					aimVector = Vector2.zero;
 					if (projectileData.passThroughType == PassThroughType.NoDamagePass)
 					{
 						if (target != null)
@@ -343,7 +343,7 @@ namespace ZendaRa.StrategyGameKit
 						if (parent.FacingDirection == -1 || parent.FacingDirection == 1)
 						{
 							GameDataUtil.ChangeDegreeAndRotation(transform.position, targetPosition, ref projectileData);
-							vec2 = (targetPosition - transform.position).ToVector2();
+							aimVector = (targetPosition - transform.position).ToVector2();
 						}
 					}
 					else if (parent.FacingDirection == -1 || parent.FacingDirection == 1)
@@ -357,12 +357,12 @@ namespace ZendaRa.StrategyGameKit
 							aimPosition = target.PointController.GetPoint("AimPoint", true).position;
 						}
 						GameDataUtil.ChangeDegreeAndRotation(transform.position, aimPosition, ref projectileData);
-						vec2 = (aimPosition - transform.position).ToVector2();
+						aimVector = (aimPosition - transform.position).ToVector2();
 					}
 
 					transform.localRotation = Quaternion.Euler(new Vector3(0, 0, projectileData.degree));
-					rigidbody2D.velocity = vec2.normalized * projectileData.speed;
-					speed = vec2.normalized * projectileData.speed;
+					rigidbody2D.velocity = aimVector.normalized * projectileData.speed;
+					speed = aimVector.normalized * projectileData.speed;
 					break;
 
 				#endregion
@@ -388,7 +388,7 @@ namespace ZendaRa.StrategyGameKit
 						if (target == null)
 						{
 							GameDataUtil.ChangeSpeedAndDegree(transform.position, targetPosition, ref projectileData, 0.2f);
-							vec2 = (targetPosition - transform.position).ToVector2();
+							aimVector = (targetPosition - transform.position).ToVector2();
 						}
 						else if (projectileData.passThroughType == PassThroughType.NoDamagePass)
 						{
@@ -1000,10 +1000,10 @@ namespace ZendaRa.StrategyGameKit
 
 		void OnTimeScaleChange(object sender, EventArgs args)
 		{
-			var tmp = ((TimeScaleEventArgs)args).timeScale;
+			var timeScale = ((TimeScaleEventArgs)args).timeScale;
 			// Scales the stored launch velocity rather than the current one, so any speed the body
 			// picked up in flight is replaced.
-			rigidbody2D.velocity = speed * tmp;
+			rigidbody2D.velocity = speed * timeScale;
 		}
 	}
 }
