@@ -976,8 +976,7 @@ namespace ZendaRa.StrategyGameKit
 				}
 
                 /*尸体有限制*/
-                bool CurrentMovementIsDeathMovement = (character.CurrentMovement is DeathMovement);
-                if (CurrentMovementIsDeathMovement)
+                if (character.CurrentMovement is DeathMovement)
 				{
 					StopAllCoroutines();
 					yield return null;
