@@ -18,7 +18,7 @@ namespace ZendaRa.StrategyGameKit
 			if (!character_goal.CharacterData.monsterData.Skill.Equals ("-1")) {
 				FightSceneView.Instance.SkillCanbeUsed (character_goal.CharacterData.npcData.Id, false);
 			} 
-			(character_goal as Monster).AnimationBridge.StopCoroutine("WaitAttackOver");
+			character_goal.AnimationBridge.StopCoroutine("WaitAttackOver");
             character_goal.NextMovement = character_goal.DizzyMovement;
             if (character_goal.Attacks != null) character_goal.Attacks.StopAllCoroutines();
             character_goal.AnimationBridge.StopAllCoroutines();
