@@ -61,7 +61,7 @@ namespace ZendaRa.StrategyGameKit
                 throw new UnityEngine.UnassignedReferenceException("ColliderController没有找到刚体");
             }
             // Colliders that share a tag (e.g. "Untagged") are indexed by the first of them.
-            colliderBoxDictionary = colliderBoxArray.GroupBy(dd => dd.tag).ToDictionary(dd => dd.Key, dd => dd.First());
+            colliderBoxDictionary = colliderBoxArray.GroupBy(collider => collider.tag).ToDictionary(group => group.Key, group => group.First());
         }
 
         public bool IsTrigger
