@@ -604,7 +604,7 @@ namespace ZendaRa.StrategyGameKit
 				Invoke("Remove", duration);
 			}
 			/*射线的特殊处理*/
-			ClearHashSet();
+			ClearTargetDamagedList();
 		}
 		private IEnumerator RayOnTriggerEnter()
 		{
@@ -877,7 +877,7 @@ namespace ZendaRa.StrategyGameKit
 			character.ChangeTimeScale -= OnTimeScaleChange;
 		}
 
-		private void ClearHashSet()
+		private void ClearTargetDamagedList()
 		{
 			TargetDamagedList.Clear();
 		}
