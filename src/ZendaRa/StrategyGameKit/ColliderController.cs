@@ -61,7 +61,7 @@ namespace ZendaRa.StrategyGameKit
                 throw new UnityEngine.UnassignedReferenceException("ColliderController没有找到刚体");
             }
             // Colliders that share a tag (e.g. "Untagged") are indexed by the first of them.
-            colliderBoxDictionary = colliderBoxArray.GroupBy(dd => dd.tag).ToDictionary(dd => dd.Key, dd => dd.First());
+            colliderBoxDictionary = colliderBoxArray.GroupBy(collider => collider.tag).ToDictionary(group => group.Key, group => group.First());
         }
 
         public bool IsTrigger
@@ -97,12 +97,11 @@ namespace ZendaRa.StrategyGameKit
             }
         }
 
-        public void SetAllLayerMask(int layerMask)
+        public void SetAllLayer(int layer)
         {
             for (int i = 0; i < colliderBoxArray.Length; i++)
             {
-                // Despite the name, the argument is a single layer index, not a bitmask.
-                colliderBoxArray[i].gameObject.layer = layerMask;
+                colliderBoxArray[i].gameObject.layer = layer;
             }
         }
 

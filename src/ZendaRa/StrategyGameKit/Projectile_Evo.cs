@@ -24,7 +24,7 @@ namespace ZendaRa.StrategyGameKit
 		/// <summary>
 		/// 已经伤害过飞行器的列表
 		/// </summary>
-		public List<int> TargetDamagedHashSet;
+		public List<int> TargetDamagedList;
 		#region 大部分变量
 		[SerializeField]
 		protected Character target;
@@ -85,7 +85,7 @@ namespace ZendaRa.StrategyGameKit
 
 		#region 缓存的成员
 		Character colliderCharacter;
-		Vector2 vec2;
+		Vector2 aimVector;
 		Vector2 direction;
 		int hitCount;
 		List<RaycastHit2D> sortHitArray;
@@ -96,7 +96,7 @@ namespace ZendaRa.StrategyGameKit
 		ParticleSystemRendererConfig[] particleSystemRendererConfig;
 		private string[] damageBoxArray;
 		private string damageBoxId;
-		private Dictionary<string, DamageBoxData> damageBoxDataArray;
+		private Dictionary<string, DamageBoxData> damageBoxDataDictionary;
 		private int damageBoxArrayLength;
 
 		class SpriteRendererConfig
@@ -129,7 +129,7 @@ namespace ZendaRa.StrategyGameKit
 				rigidbody2D = gameObject.AddComponent<Rigidbody2D>();
 			}
 			targetHashSet = new HashSet<int>();
-			TargetDamagedHashSet = new List<int>();
+			TargetDamagedList = new List<int>();
 			attackEventArgs = new AttackEventArgs();
 			raycastHit2DArray = new RaycastHit2D[MAX_HIT];
 			sortHitArray = new List<RaycastHit2D>(7);
@@ -302,7 +302,7 @@ namespace ZendaRa.StrategyGameKit
 				case PathType.StraightLine_AimTarget:
 					// Flight time is distance over speed; a speed of 0 gives infinity.
 					duration = projectileData.distance / projectileData.speed;
-					vec2 = Vector2.zero;
+					aimVector = Vector2.zero;
 					if (projectileData.passThroughType == PassThroughType.NoDamagePass)
 					{
 						if (target != null)
@@ -343,7 +343,7 @@ namespace ZendaRa.StrategyGameKit
 						if (parent.FacingDirection == -1 || parent.FacingDirection == 1)
 						{
 							GameDataUtil.ChangeDegreeAndRotation(transform.position, targetPosition, ref projectileData);
-							vec2 = (targetPosition - transform.position).ToVector2();
+							aimVector = (targetPosition - transform.position).ToVector2();
 						}
 					}
 					else if (parent.FacingDirection == -1 || parent.FacingDirection == 1)
@@ -357,12 +357,12 @@ namespace ZendaRa.StrategyGameKit
 							aimPosition = target.PointController.GetPoint("AimPoint", true).position;
 						}
 						GameDataUtil.ChangeDegreeAndRotation(transform.position, aimPosition, ref projectileData);
-						vec2 = (aimPosition - transform.position).ToVector2();
+						aimVector = (aimPosition - transform.position).ToVector2();
 					}
 
 					transform.localRotation = Quaternion.Euler(new Vector3(0, 0, projectileData.degree));
-					rigidbody2D.velocity = vec2.normalized * projectileData.speed;
-					speed = vec2.normalized * projectileData.speed;
+					rigidbody2D.velocity = aimVector.normalized * projectileData.speed;
+					speed = aimVector.normalized * projectileData.speed;
 					break;
 
 				#endregion
@@ -388,7 +388,7 @@ namespace ZendaRa.StrategyGameKit
 						if (target == null)
 						{
 							GameDataUtil.ChangeSpeedAndDegree(transform.position, targetPosition, ref projectileData, 0.2f);
-							vec2 = (targetPosition - transform.position).ToVector2();
+							aimVector = (targetPosition - transform.position).ToVector2();
 						}
 						else if (projectileData.passThroughType == PassThroughType.NoDamagePass)
 						{
@@ -604,7 +604,7 @@ namespace ZendaRa.StrategyGameKit
 				Invoke("Remove", duration);
 			}
 			/*射线的特殊处理*/
-			ClearHashSet();
+			ClearTargetDamagedList();
 		}
 		private IEnumerator RayOnTriggerEnter()
 		{
@@ -653,7 +653,7 @@ namespace ZendaRa.StrategyGameKit
 		{
 			// Stops reacting once the damaged list reaches passnumber. A passnumber of 0 blocks
 			// every hit.
-			if (TargetDamagedHashSet.Count >= projectileData.passnumber)
+			if (TargetDamagedList.Count >= projectileData.passnumber)
 				return;
 			if (collider.gameObject.layer == Layer.Ground)
             {
@@ -820,7 +820,7 @@ namespace ZendaRa.StrategyGameKit
 						ResourceManager.Instance.ReturnObjectToPool(gameObject, true);
 					}
 					targetHashSet.Clear();
-					TargetDamagedHashSet.Clear();
+					TargetDamagedList.Clear();
 					break;
 
 				case PassThroughType.DamagePass:
@@ -869,7 +869,7 @@ namespace ZendaRa.StrategyGameKit
 			}
 			// Cleared after pooling so a reused projectile can hit the same characters again.
 			targetHashSet.Clear();
-			TargetDamagedHashSet.Clear();
+			TargetDamagedList.Clear();
 
 			// Stops pending damage-box coroutines too, so delayed boxes never appear after
 			// removal.
@@ -877,9 +877,9 @@ namespace ZendaRa.StrategyGameKit
 			character.ChangeTimeScale -= OnTimeScaleChange;
 		}
 
-		private void ClearHashSet()
+		private void ClearTargetDamagedList()
 		{
-			TargetDamagedHashSet.Clear();
+			TargetDamagedList.Clear();
 		}
 
 		public static void CreateProjectile(ProjectileData projectileData, Character character,
@@ -964,10 +964,10 @@ namespace ZendaRa.StrategyGameKit
 				}
 
 				damageBoxId = damageBoxArray[i];
-				damageBoxDataArray = GameData.Instance.damageBoxDataDictionary;
+				damageBoxDataDictionary = GameData.Instance.damageBoxDataDictionary;
 				// Throws if an id is not in the dictionary, which ends the coroutine. A local, since
 				// the coroutines of several hits may wait at once.
-				DamageBoxData damageBoxData = damageBoxDataArray[damageBoxId];
+				DamageBoxData damageBoxData = damageBoxDataDictionary[damageBoxId];
 
 				if (damageBoxData.delayTime > 0)
 				{
@@ -976,8 +976,7 @@ namespace ZendaRa.StrategyGameKit
 				}
 
                 /*尸体有限制*/
-                bool CurrentMovementIsDeathMovement = (character.CurrentMovement is DeathMovement);
-                if (CurrentMovementIsDeathMovement)
+                if (character.CurrentMovement is DeathMovement)
 				{
 					StopAllCoroutines();
 					yield return null;
@@ -1000,10 +999,10 @@ namespace ZendaRa.StrategyGameKit
 
 		void OnTimeScaleChange(object sender, EventArgs args)
 		{
-			var tmp = ((TimeScaleEventArgs)args).timeScale;
+			var timeScale = ((TimeScaleEventArgs)args).timeScale;
 			// Scales the stored launch velocity rather than the current one, so any speed the body
 			// picked up in flight is replaced.
-			rigidbody2D.velocity = speed * tmp;
+			rigidbody2D.velocity = speed * timeScale;
 		}
 	}
 }
