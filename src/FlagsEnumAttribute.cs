@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class FlagsEnumAttribute : PropertyAttribute
 {
-    public string heatFoods;
+    public string label;
 
     public FlagsEnumAttribute(string label)
     {
-        heatFoods = label;
+        this.label = label;
     }
 
     public FlagsEnumAttribute()
