@@ -27,7 +27,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
     Dictionary<string, AttackData> attackDataDictionary;
     //攻击组件引用
-    Attacks_Customized attacks_Mx100;
+    Attacks_Customized attacks;
 
     GameObject skeleton;
 
@@ -233,7 +233,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
             skill = null;
         }
 
-        attacks_Mx100 = this.monster.Attacks;
+        attacks = this.monster.Attacks;
 
         // Starts with the pause timer counted as already scheduled, so no pause happens until
         // FindTarget first clears the flag.
@@ -704,7 +704,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                     TimeController.Instance.PauseWorld(skill.attackData.Pausetime, character);
                     isInPosition = false;
                     character.IsUsingSkill = true;
-                    attacks_Mx100.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
+                    attacks.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
                     PrepareAttack = true;
                     SwitchDirection(minDistanceCharacter_skill);
                     return;
@@ -720,7 +720,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                         TimeController.Instance.PauseWorld(skill.attackData.Pausetime, character);
                         isInPosition = false;
                         character.IsUsingSkill = true;
-                        attacks_Mx100.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
+                        attacks.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
                         PrepareAttack = true;
                         SwitchDirection(minDistanceCharacter_skill);
                         return;
@@ -876,7 +876,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                     //先判断攻击之所以还不可用是否是因为自己在播动画，否则主动打起
                     if (Mathf.Abs(minDistanceCharacter_attack1.transform.position.y - monster.transform.position.y) < 0.4f)
                     {
-                        attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack1, attackIndex1);
+                        attacks.PrepareAttackData(minDistanceCharacter_attack1, attackIndex1);
                         PrepareAttack = true;
                         SwitchDirection(minDistanceCharacter_attack1);
                     }
@@ -896,7 +896,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                         // Using attack2 clears isInPosition, so the special skill needs a fresh
                         // alignment afterward.
                         isInPosition = false;
-                        attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attackIndex2);
+                        attacks.PrepareAttackData(minDistanceCharacter_attack2, attackIndex2);
                         PrepareAttack = true;
                         SwitchDirection(minDistanceCharacter_attack2);
                     }
@@ -906,17 +906,17 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
         //判断警戒距离，如果在警戒距离上，则优先靠近警戒最近目标，否则，靠近左右
         //找到行动半径上最近的敌人对象，如果比警告半径上最近的敌人对象近，则靠近最近的敌人，否则靠近警告距离内最近的敌人对象，如果半径内没有，则靠近左右。
-        float op = -1;
+        float attackRange = -1;
         // A range of 0 or less turns off the stop check, so the unit keeps walking even when
         // targets are found.
         if (character.CharacterData.monsterData.attackDistance1[0] > 0)
         {
-            op = character.CharacterData.monsterData.attackDistance1[0];
+            attackRange = character.CharacterData.monsterData.attackDistance1[0];
             // Compares the range against the nearest distances found this frame; a list that found
             // nobody leaves its distance at float.MaxValue, which never passes, so one found
             // target is enough. Example: range 1.5, attack1 nearest 1.2 → stop; attack1 empty and
             // attack2 nearest 2.0 → keep moving.
-            if (op > minDistance_attack1 || op > minDistance_attack2)
+            if (attackRange > minDistance_attack1 || attackRange > minDistance_attack2)
             {
                 //让其向目标方向移动或停下来。
                 if (minDistanceCharacter_attack1 != null)
