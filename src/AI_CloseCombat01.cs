@@ -664,12 +664,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
             minDistanceCharacter_skill = myTargetList_skill[0];
             //求距离缓存
-            minDistance_skill = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_skill = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_skill.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_skill)
                 {
                     minDistanceCharacter_skill = myTargetList_skill[i];
@@ -795,12 +795,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack1 = myTargetList_attack1[0];
             //求距离缓存
-            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack1.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_attack1)
                 {
                     minDistanceCharacter_attack1 = myTargetList_attack1[i];
@@ -813,12 +813,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack1 = myTargetList_attack1otherline[0];
             //求距离缓存
-            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack1otherline.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[i].PointController.GetPoint("BackPoint").position).magnitude);
 
                 if (distanceCache < minDistance_attack1)
                 {
@@ -833,12 +833,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack2 = myTargetList_attack2[0];
             //求距离缓存
-            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack2.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_attack2)
                 {
                     minDistanceCharacter_attack2 = myTargetList_attack2[i];
@@ -850,12 +850,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack2 = myTargetList_attack2otherline[0];
             //求距离缓存
-            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack2otherline.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_attack2)
                 {
                     minDistanceCharacter_attack2 = myTargetList_attack2otherline[i];
