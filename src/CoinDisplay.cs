@@ -33,7 +33,7 @@ public class CoinDisplay : MonoBehaviour
              Singleton<ContextManager>.Instance.Push(new BuyCoinContext());
     }
 
-    public void Refresh(object sender,EventArgs gap)
+    public void Refresh(object sender,EventArgs args)
     {
         if (coinText != null)
         {
