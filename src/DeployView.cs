@@ -97,7 +97,7 @@ public class DeployView : BaseView
     {
         if (lightCircle != null)
         {
-            Destroy(lightCircle); ;
+            Destroy(lightCircle);
         }
     }
 
@@ -284,7 +284,7 @@ public class DeployView : BaseView
 
         // Marks slots already claimed, so two owned entries with the same ID fill two distinct
         // slots instead of both matching the first.
-        bool [] pipe = new bool [currentBattleMonster.Count];
+        bool [] slotTaken = new bool [currentBattleMonster.Count];
 
         // Children are copied to an array first because destroying while indexing GetChild would
         // shift indices.
@@ -341,9 +341,9 @@ public class DeployView : BaseView
 
             // Model and sprite tables are indexed by ID minus 100, so ID "105" maps to entry 5; a
             // non-numeric ID throws in int.Parse.
-            var o = ZendaRaData.Instance.monsterModelConfig.monsterModelCollectionList[0].modelList[int.Parse(monsterT1.privateMonsterData.Id) - 100];
+            var modelPrefab = ZendaRaData.Instance.monsterModelConfig.monsterModelCollectionList[0].modelList[int.Parse(monsterT1.privateMonsterData.Id) - 100];
 
-            monsterT1.modelMonster = Instantiate(o, models.transform);
+            monsterT1.modelMonster = Instantiate(modelPrefab, models.transform);
             monsterT1.modelMonster.transform.localScale = 1.2f * Vector3.one * GameData.Instance.monsterDataList[int.Parse(monsterT1.privateMonsterData.Id) - 100].Scale;
             // Negating X flips the model to face the other way while keeping the 1.2x enlarged
             // scale.
@@ -367,13 +367,13 @@ public class DeployView : BaseView
             {
                 if (currentBattleMonster[j] == ownedMonster[i])
                 {
-                    if (pipe[j])
+                    if (slotTaken[j])
                     {
                         continue;
                     }
                     monsterT2.transform.Find("MonsterIcon/Mask").gameObject.SetActive(true);
                     monsterInBattleQueue[j] = monsterT1;
-                    pipe[j] = true;
+                    slotTaken[j] = true;
                     findFirst = true;
                     break;
 
@@ -506,24 +506,24 @@ public class DeployView : BaseView
     /// </summary>
     public bool IDDetective(string id)
     {
-        bool bl = false;
+        bool deployed = false;
         for(int i =0;i < DeployView.Instance.alreadyDeployMonsterGameObjPool.Count;i++)
         {
-            var a = DeployView.Instance.alreadyDeployMonsterGameObjPool[i];
-            if(a.privateMonsterData.Id == id)
+            var item = DeployView.Instance.alreadyDeployMonsterGameObjPool[i];
+            if(item.privateMonsterData.Id == id)
             {
-                if(a.privateMonsterData.quality < 4)
+                if(item.privateMonsterData.quality < 4)
                 {
                     break;
                 }
-                else if(a.status == MonsterDeployItem.DeployMonsterSelectStatus.Deploy)
+                else if(item.status == MonsterDeployItem.DeployMonsterSelectStatus.Deploy)
                 {
-                    bl = true;
+                    deployed = true;
                     break;
                 } 
             }
         }
-        return bl;
+        return deployed;
     }
 
     public void UpdateHighqualityIDList()
