@@ -11,7 +11,7 @@ public class DetailPanel : MonoBehaviour
 	[SerializeField]
 	Text atkText;
 	[SerializeField]
-	Text defText;
+	Text healthText;
 	[SerializeField]
 	XJText monsterName;
 	[SerializeField]
@@ -71,7 +71,7 @@ public class DetailPanel : MonoBehaviour
 		qualityArea = transform.Find ("UpBox/qualityArea");
 		spineArea = transform.Find ("UpBox/monsterImgPos");
 		atkText = transform.Find ("UpBox/AtkBox/atkText").GetComponent<Text> ();
-		defText = transform.Find ("UpBox/HealthBox/HealthText").GetComponent<Text> ();
+		healthText = transform.Find ("UpBox/HealthBox/HealthText").GetComponent<Text> ();
 		monsterName = transform.Find ("UpBox/nameBG/NameText").GetComponent<XJText> ();
 		introduceMonsterText = transform.Find ("MiddleBox/introduceText").GetComponent<XJText>();
 		skillName = transform.Find("DownPanel/SkillNameBG/skillName").GetComponent<XJText>();
@@ -187,7 +187,7 @@ public class DetailPanel : MonoBehaviour
 		// Stats come from the NPC entry keyed by ID plus "01", e.g. "105" reads "10501".
 		atkText.text = GameData.Instance.nPCDataDictionary[id + "01"].attack.ToString();
 
-		defText.text = GameData.Instance.nPCDataDictionary [id + "01"].hp.ToString();
+		healthText.text = GameData.Instance.nPCDataDictionary [id + "01"].hp.ToString();
 
 		monsterName.ChangeLocalizationText (monsterData.name);
 
@@ -213,7 +213,7 @@ public class DetailPanel : MonoBehaviour
 
 	public void ShowSkill(int monsterID)
 	{
-		string k = monsterID.ToString();
+		string id = monsterID.ToString();
 
 		// Skill icons are indexed by ID minus 120, so only IDs of 120 and above map to a sprite.
 		transform.Find ("DownPanel/skillImg").GetComponent<Image> ().sprite = ZendaRaData.Instance.spriteCollectionConfig.uiSpriteCollectionList[3].spriteList [monsterID-120];
@@ -221,11 +221,11 @@ public class DetailPanel : MonoBehaviour
 		skillImg.GetComponent<Image>().color = Vector4.one;
 
 		// Skill data is keyed by ID plus "1", e.g. 125 reads "1251".
-		skillCD.text = GameData.Instance.attackDataDictionary [k + "1"].Cd.ToString();
+		skillCD.text = GameData.Instance.attackDataDictionary [id + "1"].Cd.ToString();
 
-		skillName.ChangeLocalizationText (GameData.Instance.attackDataDictionary [k + "1"].Name);
+		skillName.ChangeLocalizationText (GameData.Instance.attackDataDictionary [id + "1"].Name);
 
-		introduceSkillText.ChangeLocalizationText (GameData.Instance.attackDataDictionary [k + "1"].Description);
+		introduceSkillText.ChangeLocalizationText (GameData.Instance.attackDataDictionary [id + "1"].Description);
 	}
 
 }
