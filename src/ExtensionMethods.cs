@@ -496,10 +496,9 @@ public static class ExtensionMethods
     {
 
         ZendaRa.XJText zText = target.GetComponent<ZendaRa.XJText>();
-        int KeyValue = TextKey;
         if (zText != null)
         {
-            zText.textKey = KeyValue;
+            zText.textKey = TextKey;
             if (!zText.enabled) zText.enabled = true;
             zText.SetValue();
             if (!zText.gameObject.activeSelf) zText.gameObject.SetActive(true);
@@ -577,13 +576,11 @@ public static class ExtensionMethods
     {
         // Scales RGB from 0-255 to 0-1 but keeps alpha as given: (255, 128, 0, 1) becomes (1,
         // 0.502, 0, 1).
-        Vector4 vector4 = new Vector4(color.x / 255f, color.y / 255f, color.z / 255f, color.w);
-        return vector4;
+        return new Vector4(color.x / 255f, color.y / 255f, color.z / 255f, color.w);
     }
     public static Vector4 newColor(float x , float y , float z , float w = 1)
     {
-        Vector4 vector4 = new Vector4(x / 255f, y / 255f, z / 255f, w);
-        return vector4;
+        return new Vector4(x / 255f, y / 255f, z / 255f, w);
     }
     #endregion
 
