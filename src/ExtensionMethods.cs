@@ -224,11 +224,11 @@ public static class ExtensionMethods
     /// 判断改物体是否有制定的组件
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    /// <param name="trans"></param>
+    /// <param name="gameObject"></param>
     /// <returns></returns>
-    public static bool HasComponent<T>(this GameObject trans)
+    public static bool HasComponent<T>(this GameObject gameObject)
     {
-        return trans.GetComponents(typeof(T)).Length == 0 ? false : true;
+        return gameObject.GetComponents(typeof(T)).Length == 0 ? false : true;
     }
 
 
