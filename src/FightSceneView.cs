@@ -384,7 +384,7 @@ public class FightSceneView : BaseView {
     /// Locks every skill button and clears its usable flag; SkillCanbeUsed must be called again to
     /// unlock them.
     /// </summary>
-    public void skillBanded () {
+    public void skillBanned () {
         for (int i = 0; i < skillConditionList.Count; i++) {
             skillsList [i].Find ("Icon").GetComponent<Button> ().interactable = false;
             skillConditionList [i] = false;

@@ -373,7 +373,7 @@ public class MonsterLoader : MonoBehaviour
 
                 if (MonsterCraftGameData.Instance.currentGameMode == GameMode.Endless)
                 {
-                    FightSceneView.Instance.skillBanded();
+                    FightSceneView.Instance.skillBanned();
                     StartCoroutine(AddBloodAfterWave());
                     FightSceneManager.Instance.PlayerBase.SetActive(false);
                     FightSceneManager.Instance.EnemyBase.SetActive(false);
