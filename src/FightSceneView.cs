@@ -447,7 +447,7 @@ public class FightSceneView : BaseView {
         Image image = MaskOBJ.GetComponent<Image> ();
         Text text_ = image.transform.Find ("Text").GetComponent<Text> ();
         text_.gameObject.SetActive (true);
-        float Denominator = 0.02f;
+        float lerpStep = 0.02f;
 
         text_.text = "LOADING";
 
@@ -470,8 +470,8 @@ public class FightSceneView : BaseView {
                 text_.text = "LOADING...";
             }
             yield return null;
-            image.color = Vector4.Lerp (image.color, new Vector4 (0f, 0f, 0f, 1f), i * Denominator);
-            text_.color = Vector4.Lerp (text_.color, new Vector4 (1f, 1f, 1f, 1f), i * Denominator);
+            image.color = Vector4.Lerp (image.color, new Vector4 (0f, 0f, 0f, 1f), i * lerpStep);
+            text_.color = Vector4.Lerp (text_.color, new Vector4 (1f, 1f, 1f, 1f), i * lerpStep);
         }
         if (MonsterCraftGameData.Instance.currentGameMode == GameMode.MainMission) {
             // The old map is popped only after the screen is dark, so the swap is hidden.
@@ -486,7 +486,7 @@ public class FightSceneView : BaseView {
     IEnumerator FadeOut () {
         Image image = MaskOBJ.GetComponent<Image> ();
         Text text_ = image.transform.Find ("Text").GetComponent<Text> ();
-        float Denominator = 0.02f;
+        float lerpStep = 0.02f;
         // 50 frames, with the text fading 1.5 times faster than the mask.
         for (int i = 0; i < 50; i++) {
 
@@ -506,8 +506,8 @@ public class FightSceneView : BaseView {
             }
 
             yield return null;
-            image.color = Vector4.Lerp (image.color, new Vector4 (0f, 0f, 0f, 0f), i * Denominator);
-            text_.color = Vector4.Lerp (text_.color, new Vector4 (1f, 1f, 1f, 0f), i * 1.5f * Denominator);
+            image.color = Vector4.Lerp (image.color, new Vector4 (0f, 0f, 0f, 0f), i * lerpStep);
+            text_.color = Vector4.Lerp (text_.color, new Vector4 (1f, 1f, 1f, 0f), i * 1.5f * lerpStep);
         }
         MaskOBJ.SetActive (false);
         StopCoroutine (FadeOut ());
