@@ -27,7 +27,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
     Dictionary<string, AttackData> attackDataDictionary;
     //攻击组件引用
-    Attacks_Customized attacks_Mx100;
+    Attacks_Customized attacks;
 
     GameObject skeleton;
 
@@ -233,7 +233,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
             skill = null;
         }
 
-        attacks_Mx100 = this.monster.Attacks;
+        attacks = this.monster.Attacks;
 
         // Starts with the pause timer counted as already scheduled, so no pause happens until
         // FindTarget first clears the flag.
@@ -664,12 +664,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
             minDistanceCharacter_skill = myTargetList_skill[0];
             //求距离缓存
-            minDistance_skill = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_skill = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_skill.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_skill[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_skill[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_skill)
                 {
                     minDistanceCharacter_skill = myTargetList_skill[i];
@@ -704,7 +704,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                     TimeController.Instance.PauseWorld(skill.attackData.Pausetime, character);
                     isInPosition = false;
                     character.IsUsingSkill = true;
-                    attacks_Mx100.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
+                    attacks.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
                     PrepareAttack = true;
                     SwitchDirection(minDistanceCharacter_skill);
                     return;
@@ -720,7 +720,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                         TimeController.Instance.PauseWorld(skill.attackData.Pausetime, character);
                         isInPosition = false;
                         character.IsUsingSkill = true;
-                        attacks_Mx100.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
+                        attacks.PrepareAttackData(minDistanceCharacter_skill, skillIndex);
                         PrepareAttack = true;
                         SwitchDirection(minDistanceCharacter_skill);
                         return;
@@ -795,12 +795,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack1 = myTargetList_attack1[0];
             //求距离缓存
-            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack1.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_attack1)
                 {
                     minDistanceCharacter_attack1 = myTargetList_attack1[i];
@@ -813,12 +813,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack1 = myTargetList_attack1otherline[0];
             //求距离缓存
-            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack1 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack1otherline.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack1otherline[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack1otherline[i].PointController.GetPoint("BackPoint").position).magnitude);
 
                 if (distanceCache < minDistance_attack1)
                 {
@@ -833,12 +833,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack2 = myTargetList_attack2[0];
             //求距离缓存
-            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack2.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_attack2)
                 {
                     minDistanceCharacter_attack2 = myTargetList_attack2[i];
@@ -850,12 +850,12 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
         {
             minDistanceCharacter_attack2 = myTargetList_attack2otherline[0];
             //求距离缓存
-            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[0]).PointController.GetPoint("FrontPoint").position).magnitude,
-                (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[0]).PointController.GetPoint("BackPoint").position).magnitude);
+            minDistance_attack2 = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[0].PointController.GetPoint("FrontPoint").position).magnitude,
+                (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[0].PointController.GetPoint("BackPoint").position).magnitude);
             for (int i = 0; i < myTargetList_attack2otherline.Count; i++)
             {
-                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[i]).PointController.GetPoint("FrontPoint").position).magnitude,
-                    (monster.PointController.GetPoint("FrontPoint").position - ((Monster)myTargetList_attack2otherline[i]).PointController.GetPoint("BackPoint").position).magnitude);
+                distanceCache = Mathf.Min((monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[i].PointController.GetPoint("FrontPoint").position).magnitude,
+                    (monster.PointController.GetPoint("FrontPoint").position - myTargetList_attack2otherline[i].PointController.GetPoint("BackPoint").position).magnitude);
                 if (distanceCache < minDistance_attack2)
                 {
                     minDistanceCharacter_attack2 = myTargetList_attack2otherline[i];
@@ -876,7 +876,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                     //先判断攻击之所以还不可用是否是因为自己在播动画，否则主动打起
                     if (Mathf.Abs(minDistanceCharacter_attack1.transform.position.y - monster.transform.position.y) < 0.4f)
                     {
-                        attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack1, attackIndex1);
+                        attacks.PrepareAttackData(minDistanceCharacter_attack1, attackIndex1);
                         PrepareAttack = true;
                         SwitchDirection(minDistanceCharacter_attack1);
                     }
@@ -896,7 +896,7 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
                         // Using attack2 clears isInPosition, so the special skill needs a fresh
                         // alignment afterward.
                         isInPosition = false;
-                        attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attackIndex2);
+                        attacks.PrepareAttackData(minDistanceCharacter_attack2, attackIndex2);
                         PrepareAttack = true;
                         SwitchDirection(minDistanceCharacter_attack2);
                     }
@@ -906,17 +906,17 @@ public class AI_CloseCombat01 : ZendaRa.StrategyGameKit.BaseAI
 
         //判断警戒距离，如果在警戒距离上，则优先靠近警戒最近目标，否则，靠近左右
         //找到行动半径上最近的敌人对象，如果比警告半径上最近的敌人对象近，则靠近最近的敌人，否则靠近警告距离内最近的敌人对象，如果半径内没有，则靠近左右。
-        float op = -1;
+        float attackRange = -1;
         // A range of 0 or less turns off the stop check, so the unit keeps walking even when
         // targets are found.
         if (character.CharacterData.monsterData.attackDistance1[0] > 0)
         {
-            op = character.CharacterData.monsterData.attackDistance1[0];
+            attackRange = character.CharacterData.monsterData.attackDistance1[0];
             // Compares the range against the nearest distances found this frame; a list that found
             // nobody leaves its distance at float.MaxValue, which never passes, so one found
             // target is enough. Example: range 1.5, attack1 nearest 1.2 → stop; attack1 empty and
             // attack2 nearest 2.0 → keep moving.
-            if (op > minDistance_attack1 || op > minDistance_attack2)
+            if (attackRange > minDistance_attack1 || attackRange > minDistance_attack2)
             {
                 //让其向目标方向移动或停下来。
                 if (minDistanceCharacter_attack1 != null)
